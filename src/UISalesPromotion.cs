@@ -67,7 +67,7 @@ public class UISalesPromotion : MonoBehaviour
             }
             if (i == 1 && isOverGiftPackagePurchase[i] == 0)
             {
-                if (PlayerWeaponData.getPlayerWeaponData(playerMissileId).weaponBuyState == WeaponBuyState.IsBuy)
+                if (PlayerWeaponData.getPlayerWeaponData(playerMissileId).weaponBuyState == (int)WeaponBuyState.IsBuy)
                 {
                     isOverGiftPackagePurchase[i] = 1;
                     PlayerPrefs.SetInt(tempISOVERGIFTPACKAGEPURCHASE, 1);

@@ -32,7 +32,7 @@ public class UIWeaponUpgrade : MonoBehaviour {
         //创建武器装备
         if (null == weaponEquipment) {
             switch (GameData.currentWeanponNature.weaponEmiiterType) {
-                case WeaponEmitterType.NULL:
+                case WeaponEmitterType.NULLEmitter:
                     break;
                 case WeaponEmitterType.GunEmitter:
                     weaponEquipment = SingletonDontDestroy<NewGameObject>.Instance.createWeaponEquipmentGun(GameData.currentWeanponNature.weaponEquipmentID);

@@ -577,7 +577,7 @@ public class UIWeaponsShow : MonoBehaviour {
 		// The equipped weapon is tested first by weaponNatureID, so it never shows the buy or lock
 		// state. Lock applies only to weapons not yet bought.
 		if(weaponNature.weaponNatureID == GameData.currentWeanponNature.weaponNatureID){
-			if(weaponNature.weaponGrade >= (int)WeaponState.HIGHEST){
+			if((int)weaponNature.weaponGrade >= (int)WeaponState.HIGHEST){
 				currentEquipmentState = EquipmentState.Highest;
 			} else {
 				currentEquipmentState = EquipmentState.Assembling;

@@ -1,0 +1,6 @@
+public enum Quality { Low = 1, Medium, High }
+
+public static class GlobalData
+{
+	public static Quality qualityLevel;
+}

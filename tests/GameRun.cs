@@ -1,0 +1,30 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts the game as the player does, on fresh saved data, and drives it through the
+/// player's commands.</summary>
+public static class GameRun
+{
+    public static void Start(string scene = "Main")
+    {
+        Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt"));
+        EngineLoop.Reset();
+        EngineLoop.StartScene(scene);
+        EngineLoop.Frame();
+    }
+
+    /// <summary>Runs a player command; a command the player refuses fails the test.</summary>
+    public static void Do(string command)
+    {
+        string output = PlayerCommands.Execute(command);
+        if (!command.StartsWith("show")) Assert.Equal("", output);
+    }
+
+    public static string Screen() { return PlayerCommands.Show(); }
+
+    public static void NoErrors() { Assert.Empty(EngineLoop.Errors); }
+}
