@@ -9,9 +9,10 @@ using Xunit;
 /// player's commands.</summary>
 public static class GameRun
 {
-    public static void Start(string scene = "Main")
+    public static void Start(string scene = "Main", bool keepSavedData = false)
     {
-        Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt"));
+        if (!keepSavedData)
+            Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt"));
         EngineLoop.Reset();
         EngineLoop.StartScene(scene);
         EngineLoop.Frame();
