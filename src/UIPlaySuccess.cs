@@ -245,6 +245,7 @@ public class UIPlaySuccess : MonoBehaviour {
 		
 		// 获得经验
 		int addLevelExperienceNum = (int)(tmpLevelStruct.baseExperienceNum * (1 + addLevelExperienceRatioNum * 0.01f));
+		currentGradeNum = GameData.gradeNum;
 		GameData.AddExperience(addLevelExperienceNum);
 		expLabel.text = string.Empty + addLevelExperienceNum;
 
@@ -271,8 +272,6 @@ public class UIPlaySuccess : MonoBehaviour {
 		}
 
 
-		// Read after AddExperience, so it already reflects this level's experience.
-		currentGradeNum = GameData.gradeNum;
 
 		// 解锁下一关卡
 		PlayerLevelStruct tmpPlayerLevelData = PlayerLevelData.getPlayerLevelData(GameData.currentPlayerLevel.levelID + 1);

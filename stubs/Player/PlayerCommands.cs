@@ -9,7 +9,8 @@ using UnityEngine;
 public static class PlayerCommands
 {
     /// <summary>show | click PATH | press PATH | release PATH | drag PATH DX DY | wait SECONDS |
-    /// key escape. Each command but show and wait is followed by one frame. Returns what to print.</summary>
+    /// key escape. Each command but show and wait is followed by one frame, and by one more when that
+    /// frame loaded a scene, so the new scene has started. Returns what to print.</summary>
     public static string Execute(string line)
     {
         string[] w = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
@@ -32,7 +33,9 @@ public static class PlayerCommands
                     break;
                 default: return "unknown command " + w[0] + "\n";
             }
+            int scenes = EngineLoop.ScenesLoaded;
             EngineLoop.Frame();
+            if (EngineLoop.ScenesLoaded != scenes) EngineLoop.Frame();
             return "";
         }
         catch (ArgumentException e) { return e.Message + "\n"; }

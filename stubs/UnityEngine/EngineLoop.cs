@@ -23,6 +23,8 @@ namespace UnityEngine
         static string pendingLevel;
         static bool inEndOfFrame;
         internal static string loadedLevel = "";
+        /// <summary>How many scenes have been built so far.</summary>
+        public static int ScenesLoaded { get; private set; }
 
         class InvokeEntry { public MonoBehaviour owner; public string name; public float time, repeat; }
 
@@ -44,6 +46,7 @@ namespace UnityEngine
         {
             foreach (GameObject root in Roots.ToArray()) if (!root.keepOnLoad) DestroyNow(root);
             loadedLevel = name;
+            ScenesLoaded++;
             List<GameObject> built = ViewLoader.Build(name, false);
             if (built == null) throw new ArgumentException("No scene named " + name);
             foreach (GameObject go in built) AddRoot(go);
