@@ -6,6 +6,4 @@ public static class NGUITools
 	public static void SetActive(GameObject go, bool state) { go.SetActive(state); }
 
 	public static bool GetActive(GameObject go) { return go && go.activeInHierarchy; }
-
-	public static bool GetActive(Behaviour mb) { return mb && mb.enabled && mb.gameObject.activeInHierarchy; }
 }

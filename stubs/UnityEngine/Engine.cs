@@ -14,8 +14,6 @@ namespace UnityEngine
         public static float timeScale = 1f;
         public static int frameCount { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
-        public static float fixedDeltaTime { get { return FrameLength; } }
-        public static float unscaledDeltaTime { get { return FrameLength; } }
         internal static void Advance()
         {
             frameCount++;
@@ -37,10 +35,6 @@ namespace UnityEngine
         public bool orthographic;
         public float orthographicSize = 5f;
         public float fieldOfView = 60f;
-        public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
-        public float depth;
-        public int cullingMask = -1;
         public float aspect { get { return (float)Screen.width / Screen.height; } }
 
         /// <summary>The first enabled, active camera tagged MainCamera.</summary>
@@ -62,11 +56,6 @@ namespace UnityEngine
             float h = HalfHeight(local.z);
             if (Math.Abs(h) < 1e-6f) h = 1e-6f;
             return new Vector3(0.5f + local.x / (h * aspect) * 0.5f, 0.5f + local.y / h * 0.5f, local.z);
-        }
-        public Vector3 WorldToScreenPoint(Vector3 p)
-        {
-            Vector3 v = WorldToViewportPoint(p);
-            return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
         }
         public Ray ViewportPointToRay(Vector3 v)
         {
@@ -123,7 +112,6 @@ namespace UnityEngine
     {
         static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "GUI", "PlayerRobot", "AI", "Ground" };
         public static int NameToLayer(string layerName) { return Array.IndexOf(names, layerName); }
-        public static string LayerToName(int layer) { return layer >= 0 && layer < names.Length ? names[layer] : ""; }
     }
 
     public static class Debug
@@ -136,8 +124,6 @@ namespace UnityEngine
             EngineLoop.Errors.Add(e.ToString());
             Console.Error.WriteLine("[Exception] " + e);
         }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
     }
 
     public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
@@ -146,12 +132,10 @@ namespace UnityEngine
     {
         /// <summary>The game runs as its users run it: on an Android phone.</summary>
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-        public static bool isPlaying { get { return true; } }
         public static string loadedLevelName { get { return EngineLoop.loadedLevel; } }
         /// <summary>At the end of the frame every object not kept by DontDestroyOnLoad goes and the
         /// scene view of that name is built.</summary>
         public static void LoadLevel(string name) { EngineLoop.RequestLevel(name); }
-        public static void Quit() { Debug.Log("Application.Quit"); }
     }
 
     public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, Menu = 319 }
@@ -177,12 +161,6 @@ namespace UnityEngine
     /// <summary>Plays nothing: each sound it plays is written to the log by name.</summary>
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
-        public float volume = 1f;
-        public bool loop, mute;
-        public bool isPlaying { get; private set; }
-        public void Play() { if (clip != null) { isPlaying = true; Debug.Log("[Sound] " + clip.name); } }
-        public void Stop() { isPlaying = false; }
         public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
         public void PlayOneShot(AudioClip clip, float volumeScale) { if (clip != null) Debug.Log("[Sound] " + clip.name); }
     }

@@ -18,7 +18,7 @@ namespace UnityEngine
         static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
-        static readonly List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
+        static readonly List<Object> pendingDestroy = new List<Object>();
         static readonly Dictionary<string, MethodInfo> messageCache = new Dictionary<string, MethodInfo>();
         static string pendingLevel;
         static bool inEndOfFrame;
@@ -139,16 +139,16 @@ namespace UnityEngine
                 if (child.gameObject.activeSelf) Deactivate(child.gameObject);
         }
 
-        internal static void ScheduleDestroy(Object obj, float time) { pendingDestroy.Add(new KeyValuePair<Object, float>(obj, time)); }
+        internal static void ScheduleDestroy(Object obj) { pendingDestroy.Add(obj); }
 
+        /// <summary>OnDestroy may destroy more: those go in the same frame.</summary>
         static void ProcessDestroys()
         {
-            for (int guard = 0; guard < 100; guard++)
+            while (pendingDestroy.Count > 0)
             {
-                var due = pendingDestroy.FindAll(p => p.Value <= Time.time);
-                if (due.Count == 0) return;
-                pendingDestroy.RemoveAll(p => p.Value <= Time.time);
-                foreach (var p in due) DestroyNow(p.Key);
+                Object[] due = pendingDestroy.ToArray();
+                pendingDestroy.Clear();
+                foreach (Object o in due) DestroyNow(o);
             }
         }
 
@@ -273,7 +273,7 @@ namespace UnityEngine
         internal static void StopCoroutines(MonoBehaviour owner, object key)
         {
             foreach (Coroutine c in coroutines)
-                if (c.owner == (object)owner && (key == null || key.Equals(c.methodName) || key == c.routine)) c.done = true;
+                if (c.owner == (object)owner && key == null) c.done = true;
         }
 
         // ---- Invoke ----

@@ -18,10 +18,6 @@ namespace UnityEngine
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { EngineLoop.AddRoot(this); }
-        public GameObject(string name, params Type[] types) : this(name)
-        {
-            foreach (Type t in types) AddComponent(t);
-        }
         /// <summary>Made by the engine itself (clones, views): not yet in the scene.</summary>
         internal GameObject(string name, bool quiet)
         {
@@ -46,7 +42,6 @@ namespace UnityEngine
             }
         }
         [Obsolete] public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
-        public bool CompareTag(string t) { return tag == t; }
 
         public void SetActive(bool value)
         {
@@ -119,9 +114,6 @@ namespace UnityEngine
             foreach (Transform child in transform.children) child.gameObject.Collect(list, includeInactive);
         }
 
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
         /// <summary>Calls the method of that name on every script of this object.</summary>
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
@@ -136,21 +128,6 @@ namespace UnityEngine
             }
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver on " + name);
-        }
-
-        public static GameObject Find(string name)
-        {
-            foreach (GameObject root in EngineLoop.Roots.ToArray())
-                foreach (Transform t in root.GetComponentsInChildren<Transform>())
-                    if (t.name == name) return t.gameObject;
-            return null;
-        }
-        public static GameObject FindWithTag(string tag)
-        {
-            foreach (GameObject root in EngineLoop.Roots.ToArray())
-                foreach (Transform t in root.GetComponentsInChildren<Transform>())
-                    if (t.gameObject.tag == tag) return t.gameObject;
-            return null;
         }
     }
 }

@@ -15,7 +15,6 @@ namespace UnityEngine
         string objName = "";
 
         public virtual string name { get { return objName; } set { objName = value; } }
-        public int GetInstanceID() { return id; }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
         public override bool Equals(object o) { return o is Object && this == (Object)o || o == null && IsNull(this); }
         public override int GetHashCode() { return id; }
@@ -31,16 +30,9 @@ namespace UnityEngine
         public static implicit operator bool(Object o) { return !IsNull(o); }
 
         /// <summary>Destroys a GameObject (with its children) or a component at the end of the frame.</summary>
-        public static void Destroy(Object obj) { Destroy(obj, 0f); }
-        public static void Destroy(Object obj, float t)
+        public static void Destroy(Object obj)
         {
-            if (IsNull(obj)) return;
-            EngineLoop.ScheduleDestroy(obj, Time.time + t);
-        }
-        public static void DestroyImmediate(Object obj)
-        {
-            if (IsNull(obj)) return;
-            EngineLoop.DestroyNow(obj);
+            if (!IsNull(obj)) EngineLoop.ScheduleDestroy(obj);
         }
         public static void DontDestroyOnLoad(Object target)
         {
@@ -69,11 +61,9 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public static Object Instantiate(Object original) { return Clone(original, null, null); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, position, rotation); }
-        public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, null); }
+        public static Object Instantiate(Object original) { return Clone(original); }
 
-        static Object Clone(Object original, Vector3? position, Quaternion? rotation)
+        static Object Clone(Object original)
         {
             if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject src = original as GameObject ?? ((Component)original).gameObject;
@@ -82,8 +72,8 @@ namespace UnityEngine
             foreach (var pair in map)
                 if (pair.Key is Component && !(pair.Key is Transform)) CopyFields((Component)pair.Key, (Component)pair.Value, map);
             Transform t = copy.transform;
-            t.localPosition = position ?? src.transform.position;
-            t.localRotation = rotation ?? src.transform.rotation;
+            t.localPosition = src.transform.position;
+            t.localRotation = src.transform.rotation;
             t.localScale = src.transform.localScale;
             EngineLoop.AddRoot(copy);
             EngineLoop.Activate(copy);
