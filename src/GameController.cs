@@ -77,18 +77,19 @@ public class GameController : MonoBehaviour
 					break;
 				case LevelMode.Boss:
 					bossControl = (BossControl)createAI("Boss", bossPosition);
-					aiCtrl.Add(bossControl);
 					break;
 			}
-			// The level's enemy count takes in the transport or the boss.
-			int count = level.aiCount - aiCtrl.Count;
+			// The level's enemy count takes in the transport or the boss; the boss has its own bar and
+			// arrow, so it stays out of aiCtrl.
+			int boss = null != bossControl ? 1 : 0;
+			int count = level.aiCount - aiCtrl.Count - boss;
 			for (int i = 0; i < count; i++)
 			{
 				Vector3 position = Quaternion.Euler(0, (i - (count - 1) * 0.5f) * aiAngle, 0) * Vector3.forward * aiDistance;
 				aiCtrl.Add(createAI("AIRobot", position));
 			}
-			seaCount = aiCtrl.Count;
-			AILevelData.m_aiCount = aiCtrl.Count + (null != npcDefense ? 1 : 0);
+			seaCount = aiCtrl.Count + boss;
+			AILevelData.m_aiCount = seaCount + (null != npcDefense ? 1 : 0);
 		}
 
 		startTime = Time.realtimeSinceStartup;
@@ -193,6 +194,7 @@ public class GameController : MonoBehaviour
 			return;
 		}
 		seaCount--;
+		UIPlay.instance.setProgressSlider();
 		if (ai == snipeControl || ai == bossControl || seaCount <= 0)
 		{
 			setGameOver(true);

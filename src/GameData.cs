@@ -45,10 +45,6 @@ public static class GameData {
     public static UIName gameUIName;
     public static MoneyType shopMoneyType;
 
-    static GameData() {
-        loadData();
-    }
-
     // Reads every saved value and the player's lists; what is not saved starts as a new player's.
     public static void loadData() {
         goldNum = PlayerPrefs.GetInt("goldNum", NEWPLAYERGOLD);

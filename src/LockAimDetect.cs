@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Locks the nearest enemy on the screen that still stands, and keeps it until it falls or leaves
-/// the screen.
+/// Locks the nearest enemy on the screen that still stands, the boss included.
 /// </summary>
 public class LockAimDetect : SingletonDontDestroy<LockAimDetect>
 {
@@ -11,23 +10,24 @@ public class LockAimDetect : SingletonDontDestroy<LockAimDetect>
 
 	void Update()
 	{
+		currentLockedAI = null;
 		if (null == GameController.instance || null == RobotControl.instance)
 		{
-			currentLockedAI = null;
 			return;
 		}
-		if (null != currentLockedAI && currentLockedAI.gameObject.activeInHierarchy && !currentLockedAI.hasDeath && currentLockedAI.isVisible)
-		{
-			return;
-		}
-		currentLockedAI = null;
 		foreach (AIControl ai in GameController.instance.aiCtrl)
 		{
-			if (ai.gameObject.activeInHierarchy && !ai.hasDeath && ai.isVisible
-				&& (null == currentLockedAI || ai.distanceToPlayer < currentLockedAI.distanceToPlayer))
-			{
-				currentLockedAI = ai;
-			}
+			lockIfNearer(ai);
+		}
+		lockIfNearer(GameController.instance.bossControl);
+	}
+
+	void lockIfNearer(AIControl ai)
+	{
+		if (null != ai && ai.gameObject.activeInHierarchy && !ai.hasDeath && ai.isVisible
+			&& (null == currentLockedAI || ai.distanceToPlayer < currentLockedAI.distanceToPlayer))
+		{
+			currentLockedAI = ai;
 		}
 	}
 

@@ -52,8 +52,6 @@ public class UIMain : MonoBehaviour
 		playerInfo.transform.localScale = Vector3.one;
 		uiPlayerInfo = playerInfo.GetComponent<UIPlayerInfo>();
 
-		UISalesPromotion.Init();
-		btnSale.gameObject.SetActive(UISalesPromotion.isStartSalePromotion && !UISalesPromotion.isEndSalePromotion);
 		enableUI();
 	}
 
@@ -97,9 +95,12 @@ public class UIMain : MonoBehaviour
 		uiPlayerInfo.disableUI();
 	}
 
-	/// <summary>Every button back on, each level's only while that level is unlocked.</summary>
+	/// <summary>Every button back on, each level's only while that level is unlocked, the sale's
+	/// only while a sale runs.</summary>
 	public void enableUI()
 	{
+		UISalesPromotion.Init();
+		btnSale.gameObject.SetActive(UISalesPromotion.isStartSalePromotion && !UISalesPromotion.isEndSalePromotion);
 		btnRobots.isEnabled = true;
 		btnWeapons.isEnabled = true;
 		btnSpecialEquips.isEnabled = true;

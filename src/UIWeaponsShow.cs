@@ -324,10 +324,10 @@ public class UIWeaponsShow : MonoBehaviour {
 	 * 武器按钮
 	 */
 	void OnClickWeapon(GameObject button){
-		// Button names "btnWeapon_01" to "btnWeapon_08" map to indices 1 to 8, and the list entry
+		// Button names "btnWeapon_01" to "btnWeapon_09" map to indices 1 to 9, and the list entry
 		// is index minus one. A name that matches none keeps the previous value, which is 1 right
 		// after a tab switch.
-		for(int i = 1; i <= 8; i ++){
+		for(int i = 1; i <= 9; i ++){
 			if(button.name == "btnWeapon_0" + i.ToString()){
 				currentCheckedBtnWeapon = i;
 			}

@@ -5,7 +5,9 @@ using Xunit;
 public class PlaySceneTests
 {
     // Level 2 (WipeOut, 4 enemies) on fresh saved data, every lesson over; the first robot.
-    static void StartLevelTwo()
+    static void StartLevelTwo() { StartLevel(2, false); }
+
+    static void StartLevel(int id, bool withLaser)
     {
         GameRun.Start();
         GameData.setOverNewPlayerLeadEnterGame();
@@ -16,7 +18,8 @@ public class PlaySceneTests
         GameData.setOverNewPlayerLeadGun();
         GameData.setOverNewPlayerLeadLaser();
         GameData.setOverNewPlayerLeadMissile();
-        PlayerLevelStruct level = PlayerLevelData.getPlayerLevelData(2);
+        if (withLaser) PlayerWeaponData.setBuyWeapon(PlayerWeaponData.getPlayerLaserData()[0]);
+        PlayerLevelStruct level = PlayerLevelData.getPlayerLevelData(id);
         PlayerLevelData.unLockLevel(level, 1);
         GameData.setCurrentPlayerLevel(level);
         GameRun.Start("Play", keepSavedData: true);
@@ -140,6 +143,38 @@ public class PlaySceneTests
         Assert.Equal(Vector3.zero, knob.localPosition);
         Vector3 moved = RobotControl.instance.transform.position - stopped;
         Assert.True(moved.x < 0 && moved.z > 0);
+        GameRun.NoErrors();
+    }
+
+    [Fact]
+    public void LaserStopsWhenTheFingerLeavesItsReloadingButton()
+    {
+        // Laser D: 30 ticks, then a 3 s reload during which its button is disabled.
+        StartLevel(2, true);
+        WeaponEmitter laser = RobotControl.instance.topWeaponEmitter;
+        GameRun.Do("press WeaponBtnLaser(Clone)");
+        WaitFor(() => laser.currentState == WeaponState.RELOAD, 4);
+        Assert.Contains("WeaponBtnLaser(Clone) [disabled]", GameRun.Screen());
+        GameRun.Do("release");
+        WaitFor(() => laser.currentState == WeaponState.NORMAL, 4);
+        GameRun.Do("wait 1");
+        Assert.Equal(1f, laser.getCurrentMagazineCountRatio());
+        GameRun.NoErrors();
+    }
+
+    [Fact]
+    public void BossLevelShowsTheBossByItsOwnBarAndIsWonWhenItFalls()
+    {
+        StartLevel(5, false);
+        GameRun.Do("press btFire");
+        GameRun.Do("wait 1");
+        string screen = GameRun.Screen();
+        Assert.Contains("bossInfo", screen);
+        Assert.DoesNotContain("thisAiInfo(Clone)", screen);
+        Assert.Same(GameController.instance.bossControl, LockAimDetect.Instance.currentLockedAI);
+        WaitFor(() => GameController.instance.isGameOver, 60);
+        Assert.True(GameController.instance.isSuccess);
+        Assert.True(GameController.instance.bossControl.hasDeath);
         GameRun.NoErrors();
     }
 }

@@ -63,6 +63,9 @@ public class WeaponsScreenTests
     {
         GameRun.Start();
         GameRun.Do("click btnWeapons");
+        // The ninth gun is picked by its own button, first click or not.
+        GameRun.Do("click gridGun/btnWeapon_09");
+        Assert.StartsWith("毁灭者机枪", PlayerCommands.Find("lableWeaponInfo").GetComponent<UILabel>().text);
         GameRun.Do("click btnLaser");
 
         // The third laser needs grade 2: locked, and its button takes no click.
@@ -74,7 +77,7 @@ public class WeaponsScreenTests
         Assert.Equal(WeaponBuyState.NoBuy, (WeaponBuyState)PlayerWeaponData.getPlayerWeaponData(12).weaponBuyState);
 
         // An equal grade is enough to buy.
-        GameData.gradeNum = 2;
+        GameData.AddExperience(LevelExperience.getLevelExperienceData(2).experienceNum);
         GameRun.Do("click gridLaser/btnWeapon_02");
         GameRun.Do("click gridLaser/btnWeapon_03");
         Assert.True(StateButton().isEnabled);

@@ -61,7 +61,9 @@ public class UICamera : MonoBehaviour
 	{
 		MouseOrTouch touch = currentTouch;
 		if (touch == null) return;
-		Send(touch.pressed, "OnPress", false);
+		// The finger leaves even a button that was disabled while held.
+		if (touch.pressed && touch.pressed.activeInHierarchy)
+			touch.pressed.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 		if (touch.clickNotification != ClickNotification.None) Send(touch.pressed, "OnClick", null);
 		currentTouch = null;
 	}
