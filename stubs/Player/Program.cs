@@ -8,7 +8,8 @@ public static class Program
     public static int Main(string[] args)
     {
         EngineLoop.StartScene(args.Length > 0 ? args[0] : "Main");
-        EngineLoop.Frame();
+        // The first frames run before anyone can look: every Update has had its turn.
+        EngineLoop.Run(0.1f);
         string line;
         while ((line = Console.ReadLine()) != null)
         {
