@@ -2,14 +2,17 @@
 using UnityEngine;
 
 // Goes on the UI camera object of a scene, beside its Camera. There is no screen to touch here:
-// the console player and the tests touch objects through these calls, one touch at a time.
+// the console player and the tests touch objects through these calls. Several fingers may be
+// down at once (fire held while the joystick is dragged), one a pressed object.
 //   TouchPress(GameObject go)  presses go: OnPress(true). Refused if go is inactive or its
 //                              UIButton is disabled. The touch starts at go's screen position.
-//   TouchDrag(Vector2 delta)   moves the touch by delta (layout units = pixels): OnDrag(delta)
-//                              to the pressed object. Past 10 units in all, a BasedOnDelta
+//   TouchDrag(GameObject go, Vector2 delta)
+//                              moves the finger on go by delta (layout units = pixels):
+//                              OnDrag(delta) to go. Past 10 units in all, a BasedOnDelta
 //                              touch will not click.
-//   TouchRelease()             OnPress(false) to the pressed object, then OnClick unless the
-//                              click was cancelled; the touch ends.
+//   TouchRelease(GameObject go) lifts the finger on go (the last finger down when go is
+//                              null): OnPress(false) to go, even if its button was disabled
+//                              while held, then OnClick unless the click was cancelled.
 //   TouchClick(GameObject go)  press, then release.
 // Messages reach every component of the object (UIEventListener and the object's own OnPress,
 // OnDrag, OnClick), and only while it is active and its UIButton, if any, is enabled.
@@ -29,49 +32,63 @@ public class UICamera : MonoBehaviour
 
 	public static RaycastHit lastHit;
 	public static Camera currentCamera;
+	// The touch whose event is being sent.
 	public static MouseOrTouch currentTouch;
 
+	static readonly System.Collections.Generic.List<MouseOrTouch> touches = new System.Collections.Generic.List<MouseOrTouch>();
 	const float dragThreshold = 10f;
 
 	public static void TouchPress(GameObject go)
 	{
 		if (!Accepts(go)) return;
+		TouchRelease(go);
 		UICamera ui = Object.FindObjectOfType<UICamera>();
 		currentCamera = ui != null ? ui.GetComponent<Camera>() : null;
 		Vector3 p = go.transform.position;
 		currentTouch = new MouseOrTouch();
 		currentTouch.pos = new Vector2(p.x + Screen.width * 0.5f, p.y + Screen.height * 0.5f);
 		currentTouch.pressed = go;
+		touches.Add(currentTouch);
 		lastHit.point = p;
 		Send(go, "OnPress", true);
 	}
 
-	public static void TouchDrag(Vector2 delta)
+	public static void TouchDrag(GameObject go, Vector2 delta)
 	{
-		if (currentTouch == null) return;
-		currentTouch.delta = delta;
-		currentTouch.pos += delta;
-		currentTouch.totalDelta += delta;
-		Send(currentTouch.pressed, "OnDrag", delta);
-		if (currentTouch.clickNotification == ClickNotification.BasedOnDelta && currentTouch.totalDelta.magnitude > dragThreshold)
-			currentTouch.clickNotification = ClickNotification.None;
+		MouseOrTouch touch = Held(go);
+		if (touch == null) return;
+		currentTouch = touch;
+		touch.delta = delta;
+		touch.pos += delta;
+		touch.totalDelta += delta;
+		Send(touch.pressed, "OnDrag", delta);
+		if (touch.clickNotification == ClickNotification.BasedOnDelta && touch.totalDelta.magnitude > dragThreshold)
+			touch.clickNotification = ClickNotification.None;
 	}
 
-	public static void TouchRelease()
+	public static void TouchRelease(GameObject go)
 	{
-		MouseOrTouch touch = currentTouch;
+		MouseOrTouch touch = Held(go);
 		if (touch == null) return;
-		// The finger leaves even a button that was disabled while held.
+		currentTouch = touch;
 		if (touch.pressed && touch.pressed.activeInHierarchy)
 			touch.pressed.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 		if (touch.clickNotification != ClickNotification.None) Send(touch.pressed, "OnClick", null);
-		currentTouch = null;
+		touches.Remove(touch);
 	}
 
 	public static void TouchClick(GameObject go)
 	{
 		TouchPress(go);
-		if (currentTouch != null && currentTouch.pressed == go) TouchRelease();
+		if (Held(go) != null) TouchRelease(go);
+	}
+
+	/// <summary>The finger on go; with no go, the last finger down.</summary>
+	public static MouseOrTouch Held(GameObject go)
+	{
+		touches.RemoveAll(t => !t.pressed);
+		if (go == null) return touches.Count > 0 ? touches[touches.Count - 1] : null;
+		return touches.Find(t => t.pressed == go);
 	}
 
 	static bool Accepts(GameObject go)

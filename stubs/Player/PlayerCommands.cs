@@ -8,7 +8,7 @@ using UnityEngine;
 
 public static class PlayerCommands
 {
-    /// <summary>show | click PATH | press PATH | release PATH | drag PATH DX DY | wait SECONDS |
+    /// <summary>show | click PATH | press PATH | release [PATH] | drag PATH DX DY | wait SECONDS |
     /// key escape. Each command but show and wait is followed by one frame, and by one more when that
     /// frame loaded a scene, so the new scene has started. Returns what to print.</summary>
     public static string Execute(string line)
@@ -26,10 +26,12 @@ public static class PlayerCommands
                     break;
                 case "click": UICamera.TouchClick(Find(w[1])); break;
                 case "press": UICamera.TouchPress(Find(w[1])); break;
-                case "release": UICamera.TouchRelease(); break;
+                case "release": UICamera.TouchRelease(w.Length > 1 ? Held(w[1]) : null); break;
                 case "drag":
-                    UICamera.TouchPress(Find(w[1]));
-                    UICamera.TouchDrag(new Vector2(float.Parse(w[2], CultureInfo.InvariantCulture), float.Parse(w[3], CultureInfo.InvariantCulture)));
+                    var delta = new Vector2(float.Parse(w[2], CultureInfo.InvariantCulture), float.Parse(w[3], CultureInfo.InvariantCulture));
+                    GameObject go = Find(w[1]);
+                    if (UICamera.Held(go) == null) UICamera.TouchPress(go);
+                    UICamera.TouchDrag(go, delta);
                     break;
                 default: return "unknown command " + w[0] + "\n";
             }
@@ -39,6 +41,7 @@ public static class PlayerCommands
             return "";
         }
         catch (ArgumentException e) { return e.Message + "\n"; }
+        catch (FormatException) { return "not a number: " + line.Trim() + "\n"; }
         catch (IndexOutOfRangeException) { return "missing argument: " + line.Trim() + "\n"; }
     }
 
@@ -53,6 +56,15 @@ public static class PlayerCommands
         if (found.Count > 1)
             throw new ArgumentException(path + " is ambiguous: " + string.Join(", ", found.ConvertAll(g => PathOf(g.transform))));
         return found[0];
+    }
+
+    /// <summary>The held object at PATH, active or not any more.</summary>
+    static GameObject Held(string path)
+    {
+        foreach (GameObject root in EngineLoop.Roots.ToArray())
+            foreach (Transform t in root.GetComponentsInChildren<Transform>(true))
+                if ((PathOf(t).EndsWith("/" + path) || PathOf(t) == path) && UICamera.Held(t.gameObject) != null) return t.gameObject;
+        throw new ArgumentException("no finger on " + path);
     }
 
     static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }

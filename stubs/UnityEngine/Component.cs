@@ -34,14 +34,16 @@ namespace UnityEngine
                 enabledValue = value;
                 var mb = this as MonoBehaviour;
                 if (mb != null && mb.awoken && gameObject.activeInHierarchy)
-                    EngineLoop.Message(mb, value ? "OnEnable" : "OnDisable");
+                {
+                    if (value) EngineLoop.Enable(mb); else EngineLoop.Disable(mb);
+                }
             }
         }
     }
 
     public class MonoBehaviour : Behaviour
     {
-        internal bool awoken, started;
+        internal bool awoken, started, live;  // live: OnEnable sent, OnDisable not yet
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -52,6 +54,7 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName)
         {
             MethodInfo m = EngineLoop.FindMessage(GetType(), methodName, 0);
+            if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
             return StartCoroutine((IEnumerator)m.Invoke(this, null));
         }
 

@@ -8,20 +8,21 @@ namespace UnityEngine
     /// <summary>Simulated time: one frame is 1/30 s, so runs are repeatable.</summary>
     public static class Time
     {
-        public const float FrameLength = 1f / 30f;
+        const float FrameLength = 1f / 30f;
+        static double clock, realClock;  // added up in double, so long runs do not drift
         public static float deltaTime { get; private set; }
-        public static float time { get; private set; }
+        public static float time { get { return (float)clock; } }
         public static float timeScale = 1f;
         public static int frameCount { get; private set; }
-        public static float realtimeSinceStartup { get; private set; }
+        public static float realtimeSinceStartup { get { return (float)realClock; } }
         internal static void Advance()
         {
             frameCount++;
-            realtimeSinceStartup += FrameLength;
+            realClock += 1.0 / 30.0;
             deltaTime = FrameLength * timeScale;
-            time += deltaTime;
+            clock += timeScale / 30.0;
         }
-        internal static void Reset() { deltaTime = 0f; time = 0f; frameCount = 0; realtimeSinceStartup = 0f; timeScale = 1f; }
+        internal static void Reset() { deltaTime = 0f; clock = 0; frameCount = 0; realClock = 0; timeScale = 1f; }
     }
 
     public static class Screen
@@ -90,8 +91,9 @@ namespace UnityEngine
     public static class Physics
     {
         /// <summary>The nearest active renderer's box that the ray meets.</summary>
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, float.PositiveInfinity, -1); }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Raycast(ray, out hitInfo, maxDistance, -1); }
+        const int DefaultRaycastLayers = ~(1 << 2);  // all but "Ignore Raycast"
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers); }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Raycast(ray, out hitInfo, maxDistance, DefaultRaycastLayers); }
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
             hitInfo = new RaycastHit();

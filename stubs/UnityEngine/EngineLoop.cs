@@ -15,6 +15,8 @@ namespace UnityEngine
         public static readonly List<string> Errors = new List<string>();
 
         internal static bool buildingAsset;
+        // Waits are due when the clock reaches them, float rounding aside.
+        const float TimeTolerance = 1e-4f;
         static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
@@ -112,7 +114,7 @@ namespace UnityEngine
                 var mb = c as MonoBehaviour;
                 if (mb == null || mb.destroyed || !go.activeInHierarchy) continue;
                 if (!mb.awoken) { mb.awoken = true; Message(mb, "Awake"); }
-                if (mb.enabledValue && !mb.destroyed && go.activeInHierarchy) Message(mb, "OnEnable");
+                if (mb.enabledValue && !mb.destroyed && go.activeInHierarchy) Enable(mb);
             }
             foreach (Transform child in go.transform.children.ToArray())
                 if (child.gameObject.activeSelf) Activate(child.gameObject);
@@ -122,7 +124,20 @@ namespace UnityEngine
         {
             mb.awoken = true;
             Message(mb, "Awake");
-            if (mb.enabledValue && !mb.destroyed && mb.gameObject.activeInHierarchy) Message(mb, "OnEnable");
+            if (mb.enabledValue && !mb.destroyed && mb.gameObject.activeInHierarchy) Enable(mb);
+        }
+
+        internal static void Enable(MonoBehaviour mb)
+        {
+            if (mb.live) return;
+            mb.live = true;
+            Message(mb, "OnEnable");
+        }
+        internal static void Disable(MonoBehaviour mb)
+        {
+            if (!mb.live) return;
+            mb.live = false;
+            Message(mb, "OnDisable");
         }
 
         /// <summary>An object that was active went inactive: OnDisable, and its coroutines stop.</summary>
@@ -132,7 +147,7 @@ namespace UnityEngine
             {
                 var mb = c as MonoBehaviour;
                 if (mb == null || !mb.awoken || mb.destroyed) continue;
-                if (mb.enabledValue) Message(mb, "OnDisable");
+                Disable(mb);
                 StopCoroutines(mb, null);
             }
             foreach (Transform child in go.transform.children.ToArray())
@@ -177,7 +192,7 @@ namespace UnityEngine
             var mb = c as MonoBehaviour;
             if (mb != null && mb.awoken && !mb.destroyed)
             {
-                if (active && mb.enabledValue) Message(mb, "OnDisable");
+                Disable(mb);
                 Message(mb, "OnDestroy");
             }
             c.destroyed = true;
@@ -248,7 +263,13 @@ namespace UnityEngine
             bool moved;
             try { moved = c.routine.MoveNext(); }
             catch (Exception e) { Debug.LogException(e); moved = false; }
-            if (!moved) { c.done = true; return; }
+            if (!moved)
+            {
+                c.done = true;
+                foreach (Coroutine waiting in coroutines.ToArray())
+                    if (waiting.waitFor == c && !waiting.done && !waiting.owner.destroyed && waiting.owner.gameObject.activeInHierarchy) Step(waiting);
+                return;
+            }
             object y = c.routine.Current;
             c.phase = 0; c.waitUntil = 0f; c.waitFor = null;
             c.notBeforeFrame = Time.frameCount + 1;
@@ -262,7 +283,7 @@ namespace UnityEngine
         {
             foreach (Coroutine c in coroutines.ToArray())
             {
-                if (c.done || c.phase != phase || Time.frameCount < c.notBeforeFrame || Time.time < c.waitUntil) continue;
+                if (c.done || c.phase != phase || Time.frameCount < c.notBeforeFrame || Time.time + TimeTolerance < c.waitUntil) continue;
                 if (c.waitFor != null && !c.waitFor.done) continue;
                 if (c.owner.destroyed || !c.owner.gameObject.activeInHierarchy) { c.done = true; continue; }
                 Step(c);
@@ -294,7 +315,7 @@ namespace UnityEngine
         {
             foreach (InvokeEntry i in invokes.ToArray())
             {
-                if (i.time > Time.time || !invokes.Contains(i)) continue;
+                if (i.time > Time.time + TimeTolerance || !invokes.Contains(i)) continue;
                 if (i.repeat < 0f) invokes.Remove(i); else i.time += Math.Max(i.repeat, 0.0001f);
                 if (i.owner.destroyed) continue;
                 MethodInfo m = FindMessage(i.owner.GetType(), i.name, 0);
