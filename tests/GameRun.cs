@@ -18,6 +18,27 @@ public static class GameRun
         EngineLoop.Frame();
     }
 
+    /// <summary>The play scene on level id, on fresh saved data with every lesson of the new player
+    /// over; setUp runs on that data first.</summary>
+    public static void StartPlay(int id, Action setUp = null)
+    {
+        Start();
+        GameData.setOverNewPlayerLeadEnterGame();
+        GameData.setOverNewPlayerLeadEnterLevelTwo();
+        GameData.setOverNewPlayerLeadWalk();
+        GameData.setOverNewPlayerLeadRotate();
+        GameData.setOverNewPlayerLeadFire();
+        GameData.setOverNewPlayerLeadGun();
+        GameData.setOverNewPlayerLeadLaser();
+        GameData.setOverNewPlayerLeadMissile();
+        GameData.setOverNewPlayerLeadWeaponBuy();
+        if (setUp != null) setUp();
+        PlayerLevelStruct level = PlayerLevelData.getPlayerLevelData(id);
+        PlayerLevelData.unLockLevel(level, 1);
+        GameData.setCurrentPlayerLevel(level);
+        Start("Play", keepSavedData: true);
+    }
+
     /// <summary>Runs a player command; a command the player refuses fails the test.</summary>
     public static void Do(string command)
     {

@@ -9,20 +9,7 @@ public class PlaySceneTests
 
     static void StartLevel(int id, bool withLaser)
     {
-        GameRun.Start();
-        GameData.setOverNewPlayerLeadEnterGame();
-        GameData.setOverNewPlayerLeadEnterLevelTwo();
-        GameData.setOverNewPlayerLeadWalk();
-        GameData.setOverNewPlayerLeadRotate();
-        GameData.setOverNewPlayerLeadFire();
-        GameData.setOverNewPlayerLeadGun();
-        GameData.setOverNewPlayerLeadLaser();
-        GameData.setOverNewPlayerLeadMissile();
-        if (withLaser) PlayerWeaponData.setBuyWeapon(PlayerWeaponData.getPlayerLaserData()[0]);
-        PlayerLevelStruct level = PlayerLevelData.getPlayerLevelData(id);
-        PlayerLevelData.unLockLevel(level, 1);
-        GameData.setCurrentPlayerLevel(level);
-        GameRun.Start("Play", keepSavedData: true);
+        GameRun.StartPlay(id, () => { if (withLaser) PlayerWeaponData.setBuyWeapon(PlayerWeaponData.getPlayerLaserData()[0]); });
         GameRun.Do("wait 0.2");
     }
 

@@ -6,17 +6,13 @@ public class ResultScreensTests
     // Level 1 past the new player's lessons, with the gear of the given group equipped.
     static void StartLevelOne(int equipGroup = 1)
     {
-        GameRun.Start();
-        GameData.setOverNewPlayerLeadEnterGame();
-        GameData.setOverNewPlayerLeadWalk();
-        GameData.setOverNewPlayerLeadRotate();
-        GameData.setOverNewPlayerLeadFire();
-        GameData.setOverNewPlayerLeadWeaponBuy();
-        GameData.setOverShowRate();
-        PlayerSpecialEquipStruct equip = PlayerSpecialEquipData.getPlayerSpecialEquip().Find(e => e.groupID == equipGroup);
-        PlayerSpecialEquipData.setBuySpecialEquip(equip);
-        GameData.setCurrentPlayerSpecialEquip(equip);
-        GameRun.Start("Play", keepSavedData: true);
+        GameRun.StartPlay(1, () =>
+        {
+            GameData.setOverShowRate();
+            PlayerSpecialEquipStruct equip = PlayerSpecialEquipData.getPlayerSpecialEquip().Find(e => e.groupID == equipGroup);
+            PlayerSpecialEquipData.setBuySpecialEquip(equip);
+            GameData.setCurrentPlayerSpecialEquip(equip);
+        });
     }
 
     // Level 1 rules: within 120 s, and own blood over 50%. Its reward: 300 gold, 60 experience.
