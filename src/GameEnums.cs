@@ -12,7 +12,7 @@ public enum UnlockCode { CLOSE, OPEN }
 public enum NewPlayerLeadCode { NOT, OVER }
 
 // The screen the Main scene opens on.
-public enum UIName { Main, Levels, Robots, FlashSale }
+public enum UIName { Levels, Robots, FlashSale }
 
 // WeaponStruct.weaponType; the same numbers as the emitter types below.
 public enum WeaponTypeID { GUN = 1, LASER, MISSILE }

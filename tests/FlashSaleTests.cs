@@ -11,10 +11,10 @@ public class FlashSaleTests : IDisposable
     public FlashSaleTests()
     {
         UISalesPromotion.isOverGiftPackagePurchase = new int[4];
-        GameData.gameUIName = UIName.Main;
+        GameData.gameUIName = UIName.Levels;
     }
 
-    public void Dispose() { GameData.gameUIName = UIName.Main; }
+    public void Dispose() { GameData.gameUIName = UIName.Levels; }
 
     // Unlocks level 4 through the game's own call and opens the Main scene again.
     static void UnlockLevel4AndOpenMain()
