@@ -75,17 +75,6 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
-        /// <summary>In front of the main camera and inside its view.</summary>
-        public bool isVisible
-        {
-            get
-            {
-                Camera cam = Camera.main;
-                if (cam == null || !enabled || !gameObject.activeInHierarchy) return false;
-                Vector3 v = cam.WorldToViewportPoint(transform.position);
-                return v.z > 0f && v.x >= 0f && v.x <= 1f && v.y >= 0f && v.y <= 1f;
-            }
-        }
     }
 
     public static class Physics
