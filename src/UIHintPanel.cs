@@ -82,7 +82,7 @@ public class UIHintPanel : MonoBehaviour {
 	/// later frames, so the value set below is the one it moves toward.
 	/// </summary>
 	public void setHintInfo(PlayHintType playHintType){
-		StartCoroutine(AppearUI());
+		StartCoroutine("AppearUI");
 		string hintInfo = string.Empty;
 		hintInfo = playHintInfos[(int)playHintType];
 		hintInfo = PublicTools.completionString(hintInfo, MAXHINTINFOLABELLENGTH);
@@ -139,6 +139,9 @@ public class UIHintPanel : MonoBehaviour {
 	}
 	
 	private void setThisDestroy(){
+		// A slide-in still running would pull the panel back into view, so it ends here.
+		StopCoroutine("AppearUI");
+		isAppearUIPos = false;
 		StartCoroutine(DisappearUI());
 	}
 	
@@ -170,8 +173,8 @@ public class UIHintPanel : MonoBehaviour {
 	IEnumerator DisappearUI(){
 		float posPercent = 0f;
 		this.transform.localPosition = appearUIPos;
-		// Stops early while a slide-in is running, then snaps to the hidden position, so a hide
-		// requested during a slide-in ends hidden at once.
+		// Stops early when a new slide-in starts after this hide, then snaps to the hidden position
+		// and leaves the panel to that slide-in.
 		while (posPercent <= 2f && !isAppearUIPos){
 			this.transform.localPosition = Vector3.Lerp(appearUIPos, disappearUIPos, posPercent);
 			posPercent += Time.deltaTime;

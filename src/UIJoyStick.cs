@@ -56,7 +56,8 @@ public class UIJoyStick : MonoBehaviour
             {
                 mMomentum = Vector3.zero;
                 mScroll = 0f;
-                
+                // The finger holds the knob now: a spring-back still running must not pull it.
+                StopCoroutine("SpringPositionUpdate");
                 SpringPosition sp = target.GetComponent<SpringPosition>();
                 if (sp != null) sp.enabled = false;
 
@@ -125,10 +126,11 @@ public class UIJoyStick : MonoBehaviour
     }
 
     /// <summary>
-    /// Only X is cleared, and the spring coroutine is not stopped.
+    /// Both values are cleared; the spring coroutine is not stopped.
     /// </summary>
     public void resetPos(){
         joyStickPosX = 0f;
+        joyStickPosY = 0f;
         target.transform.localPosition = Vector3.zero;
     }
 

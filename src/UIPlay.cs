@@ -750,7 +750,7 @@ public class UIPlay : MonoBehaviour
                     defenseShield.gameObject.SetActive(true);
                 }
                 currentHealthRatio = npcDefense.currentShieldNum / npcDefense.maxShieldNum;
-                defenseShield.width = ((int)baseBloodWidth) + ((int)(currentHealthRatio * defenseBloodMaxWidth - baseBloodWidth));
+                defenseShield.width = ((int)baseBloodWidth) + ((int)(currentHealthRatio * (defenseShieldMaxWidth - baseBloodWidth)));
             }
 
             if (npcDefense.currentBloodNum <= 0)
@@ -1547,7 +1547,7 @@ public class UIPlay : MonoBehaviour
         if (SingletonDontDestroy<LockAimDetect>.Instance.currentLockedAI == null)
         {
 			rocketLockSprite.gameObject.SetActive(false);
-			startRocketLock = false;
+			startRocketLock = true;
 			for(int i = 0; i < weaponSpriteList.Count; i++)
 			{
 				weaponSpriteList[i].isEnabelMissileEmitter(false);
@@ -1556,7 +1556,7 @@ public class UIPlay : MonoBehaviour
         else
         {
 			rocketLockSprite.gameObject.SetActive(true);
-			startRocketLock = true;
+			startRocketLock = false;
 			for(int i = 0; i < weaponSpriteList.Count; i++)
 			{
 				weaponSpriteList[i].isEnabelMissileEmitter(true);
@@ -1642,7 +1642,7 @@ public class UIPlay : MonoBehaviour
         btnPause.isEnabled = true;
         btFire.isEnabled = true;
         btFly.isEnabled = true;
-        btFastMove.isEnabled = false;
+        btFastMove.isEnabled = true;
         for (int i = 0; i < weaponSpriteList.Count; i++)
         {
             weaponSpriteList[i].enabled = true;

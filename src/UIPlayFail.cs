@@ -59,7 +59,7 @@ public class UIPlayFail : MonoBehaviour {
 		SingletonDontDestroy<PlaySoundControl>.Instance.PlaySound(SoundID.UI_Lose, true);
 	}
 	
-	void Destroy ()
+	void OnDestroy ()
 	{
 		instance = null;
 	}
@@ -201,10 +201,11 @@ public class UIPlayFail : MonoBehaviour {
 		Debug.Log("====> UIPlayPause.OnClickReset=="+name);
 		
 		// When getBlack returns 0, retry happens at once. Otherwise a video is requested, and the
-		// string names this object, the callback method and its argument. If that request throws,
-		// retry happens directly.
-		AndroidJavaClass jt = new AndroidJavaClass("com.kdivs.KdTool");  
-		int yy = jt.CallStatic<int>("getBlack");
+		// string names this object, the callback method and its argument. If the Java class,
+		// getBlack or that request throws, retry happens directly.
+		AndroidJavaClass jt = null;
+		int yy = 0;
+		try { jt = new AndroidJavaClass("com.kdivs.KdTool"); yy = jt.CallStatic<int>("getBlack"); } catch {}
 		if(yy == 0)
 		{
 			EvlalioFailReset("failreset");

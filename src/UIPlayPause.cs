@@ -66,7 +66,7 @@ public class UIPlayPause : MonoBehaviour{
 	
  	 
 	
-	void Destroy ()
+	void OnDestroy ()
 	{
 		instanse = null;
 		

@@ -173,7 +173,7 @@ public class UIPlaySuccess : MonoBehaviour {
 			if (GameData.timeShowFullScreenSmall >= 60) {
 				FlurryRecordControl.FlurryRecord(FlurryTitleID.View, 2, 0);
 				uiShowFullScreenSmall = SingletonDontDestroy<NewGameObject>.Instance.createUIShowFullScreenSmall();
-				isShowFullScrenSmall = true;
+				UIEventListener.Get(uiShowFullScreenSmall.GetComponent<UIShowFullScreenSmall>().spriteBack.gameObject).onClick = delegate { isShowFullScrenSmall = true; };
 				GameData.timeShowFullScreenSmall = 0;
 			} else {
 				Platform.ShowFeatureView();
@@ -298,8 +298,8 @@ public class UIPlaySuccess : MonoBehaviour {
 		
 		GameData.setLastTimeGameResult(1);//胜利
 		GameData.setGameSucccess();
-		// Every fifth level (5, 10, 15, ...) advances the chapter.
-		if (GameData.currentPlayerLevel.levelID % 5 == 0) {
+		// Every fifth level (5, 10, 15, ...) advances the chapter, on its first clear only.
+		if (GameData.currentPlayerLevel.levelID % 5 == 0 && GameData.currentChapterNum <= GameData.currentPlayerLevel.levelID / 5) {
 			GameData.setCurrentChapterNum(GameData.currentChapterNum + 1);
 		}
 
@@ -319,8 +319,8 @@ public class UIPlaySuccess : MonoBehaviour {
 	}
 	
 	void Update() {
-		// The ad object made in showFullScrenSmall is removed here. The guide resumes if it was
-		// active, otherwise the buttons return.
+		// The ad object made in showFullScrenSmall is removed here once its back is tapped. The
+		// guide resumes if it was active, otherwise the buttons return.
 		if (isShowFullScrenSmall) {
 			Destroy(uiShowFullScreenSmall.gameObject);
 			isShowFullScrenSmall = false;
@@ -377,7 +377,7 @@ public class UIPlaySuccess : MonoBehaviour {
 		return isGetStarEvaluate;
 	}
 
-	void Destroy() {
+	void OnDestroy() {
 		addLevelExperienceRatioNum = 0;
 		addLevelRewardRatioNum = 0;
 		instance = null;

@@ -87,6 +87,7 @@ public class WeaponBtnMissile : WeaponSprite {
 			return;
 		
 		UIHintPanel.setDestroy();
+		CancelInvoke("showHint");
 		Destroy(handHint);
 		GameData.setOverNewPlayerLeadMissile();
 	}

@@ -36,6 +36,9 @@ public class PlaySceneTests
         Assert.NotNull(first);
         GameRun.Do("wait 1");
         Assert.True(first.currentShieldNum < first.maxShieldNum);
+        // The rocket marker has shrunk from its full radius onto the locked enemy.
+        Vector2 size = LockAimDetect.Instance.getLockedAiWidthAndHeight();
+        Assert.Equal((int)Mathf.Max(size.x, size.y), PlayerCommands.Find("rocketLockSprite").GetComponent<UISprite>().width);
         WaitFor(() => first.hasDeath, 20);
         GameRun.Do("wait 0.2");
         Assert.Contains("progressLabel \"  1/4    \"", GameRun.Screen());
@@ -121,8 +124,9 @@ public class PlaySceneTests
         Assert.Equal(0f, knob.localPosition.x, 3);
         Assert.Equal(30f, knob.localPosition.y, 3);
         GameRun.Do("release");
-        GameRun.Do("wait 1");
+        // Pressed again before it has sprung back: the knob stays under the held finger.
         GameRun.Do("drag directionJoy -90 120");
+        GameRun.Do("wait 0.5");
         Assert.Equal(-36f, knob.localPosition.x, 3);
         Assert.Equal(48f, knob.localPosition.y, 3);
         GameRun.Do("release");
@@ -162,6 +166,17 @@ public class PlaySceneTests
         WaitFor(() => GameController.instance.isGameOver, 60);
         Assert.True(GameController.instance.isSuccess);
         Assert.True(GameController.instance.bossControl.hasDeath);
+        GameRun.Do("wait 1");
+        Assert.Equal(2, GameData.currentChapterNum);
+
+        // Won again: the chapter moved on at the first clear only.
+        GameRun.Do("release");
+        GameRun.Do("click btnReset");
+        GameRun.Do("press btFire");
+        WaitFor(() => GameController.instance.isGameOver, 60);
+        GameRun.Do("wait 1");
+        Assert.Equal(2, GameData.victorySuccessCount);
+        Assert.Equal(2, GameData.currentChapterNum);
         GameRun.NoErrors();
     }
 }

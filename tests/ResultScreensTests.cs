@@ -53,6 +53,10 @@ public class ResultScreensTests
         Assert.Equal(new[] { 1, 0, 2 }, new[] { level.isGetStarSecond, level.isGetStarThird, level.stars });
         Assert.Equal(1, TaskControl.overWipeOutNum);
         Assert.Equal(1, GameData.victorySuccessCount);
+        // A minute of play brings the small full-screen ad; it stays until its back is tapped.
+        Assert.Contains("UIShowFullScreenSmall(Clone)", screen);
+        GameRun.Do("click spriteBack");
+        Assert.DoesNotContain("UIShowFullScreenSmall", GameRun.Screen());
         GameRun.Do("release");
         GameRun.Do("click btnNextLevel");
         GameRun.Do("wait 0.1");

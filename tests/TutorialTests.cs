@@ -76,6 +76,43 @@ public class TutorialTests
         GameRun.NoErrors();
     }
 
+    // The missile lesson's enemy falls to gun and missiles before the hand is due: no hand comes.
+    [Fact]
+    public void MissileLessonWonBeforeItsHandLeavesNoHand()
+    {
+        StartAtTheGunLesson();
+        GameRun.Do("press WeaponBtnBullet(Clone)");
+        WaitFor(() => GameController.instance.aiGunLead.hasDeath, Gun, GunHand, null);
+        for (int i = 0; i < 90 && !GameController.instance.aiMissileLead.hasDeath; i++) GameRun.Do("click WeaponBtnMissile(Clone)");
+        Assert.True(Saved("Missile") && !Has(MissileHand));
+        GameRun.Do("wait 4");
+        Assert.False(Has(MissileHand));
+        GameRun.NoErrors();
+    }
+
+    // The fire lesson's enemy falls while its hint still slides in: the hint slides out all the same.
+    [Fact]
+    public void FireLessonWonWhileItsHintSlidesInHidesTheHint()
+    {
+        StartAtTheGunLesson();
+        GameRun.Do("press WeaponBtnBullet(Clone)");
+        for (int i = 0; i < 400 && !Saved("Missile"); i++) GameRun.Do("wait 0.1");
+        for (int i = 0; i < 90 && !GameController.instance.aiFireLead.hasDeath; i++) GameRun.Do("click WeaponBtnMissile(Clone)");
+        GameRun.Do("wait 1.5");
+        Assert.Equal(Fire, Hint());
+        GameRun.Do("wait 2");
+        Assert.Equal(120f, PlayerCommands.Find("UIHintPanel(Clone)").transform.localPosition.y);
+        GameRun.NoErrors();
+    }
+
+    static void StartAtTheGunLesson()
+    {
+        GameRun.Start();
+        GameData.setOverNewPlayerLeadWalk();
+        GameData.setOverNewPlayerLeadRotate();
+        GameRun.Start("Play", keepSavedData: true);
+    }
+
     /// <summary>Waits (doing the action each half second) until done, the hint and marker showing all along.</summary>
     static void WaitFor(Func<bool> done, string hint, string marker, string action)
     {

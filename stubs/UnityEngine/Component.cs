@@ -55,11 +55,16 @@ namespace UnityEngine
         {
             MethodInfo m = EngineLoop.FindMessage(GetType(), methodName, 0);
             if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-            return StartCoroutine((IEnumerator)m.Invoke(this, null));
+            var c = new Coroutine { owner = this, routine = (IEnumerator)m.Invoke(this, null), methodName = methodName };
+            EngineLoop.StartCoroutine(c);
+            return c;
         }
+        /// <summary>Stops the coroutines of this behaviour started by that method name.</summary>
+        public void StopCoroutine(string methodName) { EngineLoop.StopCoroutines(this, methodName); }
 
         /// <summary>Calls the method of that name after time seconds of game time.</summary>
         public void Invoke(string methodName, float time) { EngineLoop.AddInvoke(this, methodName, time, -1f); }
+        public void CancelInvoke(string methodName) { EngineLoop.CancelInvoke(this, methodName); }
 
     }
 
@@ -68,6 +73,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
+        internal string methodName;  // set when started by name, so StopCoroutine(name) finds it
         internal bool done;
         internal int phase;          // 0 update, 1 end of frame, 2 fixed update
         internal int notBeforeFrame;

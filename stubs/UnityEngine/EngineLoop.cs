@@ -294,7 +294,7 @@ namespace UnityEngine
         internal static void StopCoroutines(MonoBehaviour owner, object key)
         {
             foreach (Coroutine c in coroutines)
-                if (c.owner == (object)owner && key == null) c.done = true;
+                if (c.owner == (object)owner && (key == null || key.Equals(c.methodName))) c.done = true;
         }
 
         // ---- Invoke ----
