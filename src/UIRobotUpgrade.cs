@@ -84,7 +84,7 @@ public class UIRobotUpgrade : MonoBehaviour
         }
     }
 
-    void Destroy()
+    void OnDestroy()
     {
         instance = null;
     }

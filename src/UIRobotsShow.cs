@@ -136,7 +136,7 @@ public class UIRobotsShow : MonoBehaviour {
         }
     }
 
-    void Destroy()
+    void OnDestroy()
     {
         instance = null;
     }
@@ -192,7 +192,7 @@ public class UIRobotsShow : MonoBehaviour {
         // cannot be reached.
         try
         {
-            AndroidJavaClass jc = new AndroidJavaClass("com.kdivs.KdTool");
+            using (AndroidJavaClass jc = new AndroidJavaClass("com.kdivs.KdTool"))
             jc.CallStatic("showKds", "native", 6);
         }
         catch
@@ -222,7 +222,7 @@ public class UIRobotsShow : MonoBehaviour {
         Debug.Log("====> UIRobotsShow.OnClickNext");
         try
         {
-            AndroidJavaClass jc = new AndroidJavaClass("com.kdivs.KdTool");
+            using (AndroidJavaClass jc = new AndroidJavaClass("com.kdivs.KdTool"))
             jc.CallStatic("showKds", "native", 6);
         }
         catch
@@ -251,7 +251,7 @@ public class UIRobotsShow : MonoBehaviour {
         Debug.Log("====>UIRobotsShow.OnClickRobotState");
         try
         {
-            AndroidJavaClass jc = new AndroidJavaClass("com.kdivs.KdTool");
+            using (AndroidJavaClass jc = new AndroidJavaClass("com.kdivs.KdTool"))
             jc.CallStatic("showKds", "native", 7);
         }
         catch
@@ -284,6 +284,7 @@ public class UIRobotsShow : MonoBehaviour {
                             UIPromptInfo.strInfo = UIControlLevel.strGoldInfo;
                             GameData.shopMoneyType = MoneyType.Gold;
                             UIControlLevel.instance.createPromptInfo();
+                            return;
                         }
                     }
                     else
@@ -301,6 +302,7 @@ public class UIRobotsShow : MonoBehaviour {
                             UIPromptInfo.strInfo = UIControlLevel.strDiamond;
                             GameData.shopMoneyType = MoneyType.Diamond;
                             UIControlLevel.instance.createPromptInfo();
+                            return;
                         }
                     }
                 }
@@ -309,8 +311,8 @@ public class UIRobotsShow : MonoBehaviour {
                     UIPromptInfo.strInfo = UIControlLevel.strGradeInfo;
                     UIControlLevel.instance.createPromptInfo();
                 }
-                // Refreshes the money display and redraws the button from the new buy state,
-                // whether or not the purchase went through.
+                // Refreshes the money display and redraws the button from the new buy state, after
+                // a purchase or the grade prompt; the money prompt returned above.
                 uiPlayerInfo.init();
                 setRobotState();
                 break;

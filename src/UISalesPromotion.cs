@@ -224,7 +224,7 @@ public class UISalesPromotion : MonoBehaviour
         }
     }
 
-    void Destroy()
+    void OnDestroy()
     {
         if (null != instance)
         {

@@ -53,7 +53,7 @@ public class UISpecialEquipUpgrade : MonoBehaviour
         init();
     }
 
-    void Destroy()
+    void OnDestroy()
     {
         instance = null;
     }
@@ -112,6 +112,13 @@ public class UISpecialEquipUpgrade : MonoBehaviour
                 }
                 btnLabel.text = "    等级 " + specialEquip.unlockGrade + "   ";
             }
+        }
+        else
+        {
+            // The top grade has no next one: nothing to buy.
+            LabelType1.gameObject.SetActiveRecursively(false);
+            btnLabel.text = "最高";
+            btnUpgrade.isEnabled = false;
         }
         
         UIPlayerInfo.instance.init();

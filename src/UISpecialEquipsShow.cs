@@ -56,7 +56,7 @@ public class UISpecialEquipsShow : MonoBehaviour {
         currentPlayerSpecialEquip = GameData.currentPlayerSpecialEquip;
 
         // The first gear button starts as the highlighted one so OnClickDefense always has a
-        // previous button to clear.
+        // previous button to clear; init() then points it at the selected gear's button.
         oldBtnDefense = btnDefenses[0];
         oldPlayerSpecialEquip = currentPlayerSpecialEquip;
 
@@ -75,7 +75,7 @@ public class UISpecialEquipsShow : MonoBehaviour {
         scrollViewLength = scrollViewCellWidth * 8;
         init();
     }
-    void Destroy() {
+    void OnDestroy() {
         instance = null;
     }
     void OnClickBack(GameObject button) {
@@ -217,13 +217,14 @@ public class UISpecialEquipsShow : MonoBehaviour {
                         GameData.shopMoneyType = MoneyType.Gold;
                         UIControlLevel.instance.createPromptInfo();
                         disableUI();
+                        return;
                     }
                     
                 } else {
                     UIPromptInfo.strInfo = UIControlLevel.strGradeInfo;
                     UIControlLevel.instance.createPromptInfo();
                     disableUI();
-                    
+                    return;
                 }
                 break;
             case EquipmentState.NoAssembling:
@@ -234,8 +235,9 @@ public class UISpecialEquipsShow : MonoBehaviour {
 			    SingletonDontDestroy<PlaySoundControl>.Instance.OnButtonPlaySound(null);
                 UIControlLevel.instance.createSpecialEquipUpgrade();
                 disableUI();
-                break;
+                return;
         }
+        // A prompt or the upgrade screen opened above has returned already, leaving this disabled.
         //只要操作装备就重新加载
         init();
     }
@@ -276,6 +278,7 @@ public class UISpecialEquipsShow : MonoBehaviour {
         //如果装备的武器与当前主角装备的武器ID一致，显示锁图标的底板
         if (playerSpecialEquip == currentPlayerSpecialEquip) {
             btnDefenseLockPicture.spriteName = "suoDingHolder";
+            oldBtnDefense = btnDefense;
         } else {
             btnDefenseLockPicture.spriteName = "ANULL";
         }

@@ -118,7 +118,7 @@ public class UIWeaponUpgrade : MonoBehaviour {
         // Depends on UIWeaponsShow.instance being alive, as this panel is opened from it.
         UIWeaponsShow.instance.uiPlayerInfo.init();
     }
-    void Destroy() {
+    void OnDestroy() {
         Destroy(weaponEquipment);
         Destroy(this.gameObject);
         SingletonDontDestroy<OnGUICameraControl>.Instance.setCloseRobotWeaponUpgrade();  //显示阿奇家园link
@@ -131,8 +131,8 @@ public class UIWeaponUpgrade : MonoBehaviour {
     void OnClickExit(GameObject button) {
         SingletonDontDestroy<OnGUICameraControl>.Instance.HideHideUpboxSmall();
 
-        // weaponEquipment must exist here; with an unknown emitter type it stays null.
-        Destroy(weaponEquipment.gameObject);
+        // With an unknown emitter type weaponEquipment stays null, and Destroy passes over it.
+        Destroy(weaponEquipment);
         Destroy(this.gameObject);
         SingletonDontDestroy<OnGUICameraControl>.Instance.setCloseRobotWeaponUpgrade();  //显示阿奇家园link
         UIWeaponsShow.instance.enableUI();
@@ -164,8 +164,8 @@ public class UIWeaponUpgrade : MonoBehaviour {
                         UIPromptInfo.strInfo = UIControlLevel.strGoldInfo;
                         GameData.shopMoneyType = MoneyType.Gold;
                         UIControlLevel.instance.createPromptInfo();
-                        // The model is hidden so it does not draw over the prompt.
-                        weaponEquipment.gameObject.SetActiveRecursively(false);
+                        // The model, if there is one, is hidden so it does not draw over the prompt.
+                        if (null != weaponEquipment) weaponEquipment.gameObject.SetActiveRecursively(false);
                     }
                 } else {
                     if (GameData.diamondNum >= weaponStruct.price) {
@@ -175,7 +175,7 @@ public class UIWeaponUpgrade : MonoBehaviour {
                         UIPromptInfo.strInfo = UIControlLevel.strDiamond;
                         GameData.shopMoneyType = MoneyType.Diamond;
                         UIControlLevel.instance.createPromptInfo();
-                        weaponEquipment.gameObject.SetActiveRecursively(false);
+                        if (null != weaponEquipment) weaponEquipment.gameObject.SetActiveRecursively(false);
                     }
                 }
             } else {
@@ -195,12 +195,12 @@ public class UIWeaponUpgrade : MonoBehaviour {
     public void enableUI() {
         btnExit.isEnabled = true;
         btnUpgrade.isEnabled = true;
-        weaponEquipment.SetActiveRecursively(true);
+        if (null != weaponEquipment) weaponEquipment.SetActiveRecursively(true);
     }
     public void disableUI() {
         btnExit.isEnabled = false;
         btnUpgrade.isEnabled = false;
-        weaponEquipment.SetActiveRecursively(false);
+        if (null != weaponEquipment) weaponEquipment.SetActiveRecursively(false);
     }
 
     /// <summary>

@@ -136,7 +136,7 @@ public class UIWeaponsShow : MonoBehaviour {
 		init();
 	}
 	
-	void Destroy(){
+	void OnDestroy(){
 		instance = null;
 	}
 	
@@ -407,6 +407,7 @@ public class UIWeaponsShow : MonoBehaviour {
 					GameData.shopMoneyType = MoneyType.Gold;
 					UIControlLevel.instance.createPromptInfo();
 					disableUI();
+					return;
 				}
 			} else{
 				if(GameData.diamondNum >= weaponStruct.price){
@@ -437,6 +438,7 @@ public class UIWeaponsShow : MonoBehaviour {
 					GameData.shopMoneyType = MoneyType.Diamond;
 					UIControlLevel.instance.createPromptInfo();
 					disableUI();
+					return;
 				}
 			}
 		break;
@@ -455,7 +457,7 @@ public class UIWeaponsShow : MonoBehaviour {
 				Destroy(handHint.gameObject);
 			}
 			disableUI();
-			break;
+			return;
 		case EquipmentState.Lock:
 			break;
 		case EquipmentState.Highest:
@@ -464,9 +466,9 @@ public class UIWeaponsShow : MonoBehaviour {
 			Debug.LogWarning("what");
 			break;
 		}
-		// After any action, every weapon button, the player's money display and the state button
-		// are refreshed. After equipping, this recomputes the state as Assembling, which ends the
-		// tutorial inside setBtnWeaponState.
+		// After any action that leaves this screen usable, every weapon button, the player's money
+		// display and the state button are refreshed. After equipping, this recomputes the state as
+		// Assembling, which ends the tutorial inside setBtnWeaponState.
 		initUIInfo();
 		uiPlayerInfo.init();
 		setBtnWeaponState(currentWeaponNature);

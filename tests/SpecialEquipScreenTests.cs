@@ -20,6 +20,7 @@ public class SpecialEquipScreenTests
 
         GameRun.Do("click btnDefenseState");
         Assert.Contains("btnBack [disabled]", GameRun.Screen());
+        Assert.Contains("btnDefenseState [disabled]", GameRun.Screen());
         Assert.Contains("currentPercentage \"5%\"", GameRun.Screen());
         Assert.Contains("upgradePercentage \"10%\"", GameRun.Screen());
         Assert.Contains("Label \"   400\"", GameRun.Screen());
@@ -39,6 +40,7 @@ public class SpecialEquipScreenTests
         GameRun.Do("click btnDefenseState");
         Assert.Contains("金币不足", GameRun.Screen());
         Assert.Contains("btnBack [disabled]", GameRun.Screen());
+        Assert.Contains("btnDefenseState [disabled]", GameRun.Screen());
         GameRun.Do("click btnOk");
         Assert.DoesNotContain("btnBack [disabled]", GameRun.Screen());
         Assert.Equal(1000, GameData.goldNum);

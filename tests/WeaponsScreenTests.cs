@@ -21,6 +21,7 @@ public class WeaponsScreenTests
         GameRun.Do("click btnWeaponState");
         Assert.Contains("金币不足", GameRun.Screen());
         Assert.Contains("btnBack [disabled]", GameRun.Screen());
+        Assert.Contains("btnGun [disabled]", GameRun.Screen());
         GameRun.Do("click btnOk");
         Assert.DoesNotContain("btnBack [disabled]", GameRun.Screen());
         Assert.Equal(2000, GameData.goldNum);
@@ -40,6 +41,7 @@ public class WeaponsScreenTests
         Assert.Equal("升级", StateLabel());
 
         GameRun.Do("click btnWeaponState");
+        Assert.Contains("btnGun [disabled]", GameRun.Screen());
         Assert.Equal("升级D", Sprite("currentGrade"));
         Assert.Equal(" 250  ", PlayerCommands.Find("btnUpgrade").GetComponentInChildren<UILabel>().text);
         Assert.Equal(1, OnGUICameraControl.Instance.weaponEquipmentPosition.childCount);
