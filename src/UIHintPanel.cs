@@ -83,8 +83,7 @@ public class UIHintPanel : MonoBehaviour {
 	/// </summary>
 	public void setHintInfo(PlayHintType playHintType){
 		StartCoroutine("AppearUI");
-		string hintInfo = string.Empty;
-		hintInfo = playHintInfos[(int)playHintType];
+		string hintInfo = playHintInfos[(int)playHintType];
 		hintInfo = PublicTools.completionString(hintInfo, MAXHINTINFOLABELLENGTH);
 		hintInfoLabel.text = hintInfo;
 		
@@ -165,7 +164,7 @@ public class UIHintPanel : MonoBehaviour {
 		while(posPercent <= 2f){
 			this.transform.localPosition = Vector3.Lerp(disappearUIPos, appearUIPos, posPercent);
 			posPercent += Time.deltaTime * 2f;
-			yield return new WaitForSeconds[0];
+			yield return null;
 		}
 		isAppearUIPos = false;
 	}
@@ -178,7 +177,7 @@ public class UIHintPanel : MonoBehaviour {
 		while (posPercent <= 2f && !isAppearUIPos){
 			this.transform.localPosition = Vector3.Lerp(appearUIPos, disappearUIPos, posPercent);
 			posPercent += Time.deltaTime;
-			yield return new WaitForSeconds[0];
+			yield return null;
 		}
 		this.transform.localPosition = disappearUIPos;
 	}

@@ -172,15 +172,6 @@ public class UIPlay : MonoBehaviour
 
     List<WeaponSprite> weaponSpriteList = new List<WeaponSprite>();
 
-    public UIPlay()
-    {
-    }
-    static UIPlay()
-    {
-        // The static constructor sets the progress label length again, to the same 11.
-        MAXPROGRESSLABELLENGTH = 11;
-    }
-
     void Awake()
     {
         // instance is set first so other scripts can reach this overlay. The pools are built here,
@@ -549,7 +540,7 @@ public class UIPlay : MonoBehaviour
                 float snipePathLength = GameController.instance.snipeControl.snipePathLength;
                 // Snipe shows the distance left on the path. With a path of 200 and 50 walked, the
                 // label reads "150/200 m" and the bar is 0.75 of the full length.
-                progress.width = (int)((1f - currentWalkPathLength / (float)snipePathLength) * maxProgressLength);
+                progress.width = (int)((1f - currentWalkPathLength / snipePathLength) * maxProgressLength);
                 tempInfo = (int)(snipePathLength - currentWalkPathLength) + "/" + (int)snipePathLength + " m";
                 tempInfo = PublicTools.completionStringCenter(tempInfo, MAXPROGRESSLABELLENGTH);
                 progressLabel.text = tempInfo;

@@ -46,7 +46,7 @@ public class UIRobotUpgrade : MonoBehaviour
         btnUpgradeLabel = btnUpgrade.transform.GetComponentInChildren<UILabel>();
         init();
 
-        GameObject robot = SingletonDontDestroy<NewGameObject>.Instance.createPlayerShowRobot(GameData.currentPlayerRobot.groupID);
+        robot = SingletonDontDestroy<NewGameObject>.Instance.createPlayerShowRobot(GameData.currentPlayerRobot.groupID);
         Renderer[] renderList = robot.transform.GetComponentsInChildren<Renderer>();
         for (int i = 0; i < renderList.Length; i++)
         {
@@ -59,8 +59,6 @@ public class UIRobotUpgrade : MonoBehaviour
         // Turning is disabled so the model keeps the fixed 210 degree view set below.
         robot.gameObject.GetComponent<TrunRobot>().enabled = false;
         robot.transform.localEulerAngles = new Vector3(0, 210, 0);
-
-        this.robot = robot;
 
         StartCoroutine(showNewPlayerLead());
     }
@@ -280,14 +278,13 @@ public class UIRobotUpgrade : MonoBehaviour
         // Exit is locked while the guide points at Upgrade, so the player cannot leave mid-step.
         btnExit.isEnabled = false;
 
-        GameObject hand = SingletonDontDestroy<NewGameObject>.Instance.createUIHandHint();
-        hand.transform.parent = transform;
-        hand.transform.localScale = Vector3.one;
+        hintHand = SingletonDontDestroy<NewGameObject>.Instance.createUIHandHint();
+        hintHand.transform.parent = transform;
+        hintHand.transform.localScale = Vector3.one;
         // The hand is offset from the button so its finger rests on the button rather than
         // covering it.
-        hand.transform.localPosition = btnUpgrade.transform.localPosition + new Vector3(80, -24, 0);
-        hand.transform.localEulerAngles = Vector3.zero;
-        hintHand = hand;
+        hintHand.transform.localPosition = btnUpgrade.transform.localPosition + new Vector3(80, -24, 0);
+        hintHand.transform.localEulerAngles = Vector3.zero;
     }
 
     GameObject hintHand;

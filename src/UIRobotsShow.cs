@@ -345,9 +345,7 @@ public class UIRobotsShow : MonoBehaviour {
     void setNewRobot()
     {
         Destroy(robot);
-        GameObject playerRobot = SingletonDontDestroy<NewGameObject>.Instance.createPlayerShowRobot(currentPlayerRobot.groupID);
-
-        robot = playerRobot;
+        robot = SingletonDontDestroy<NewGameObject>.Instance.createPlayerShowRobot(currentPlayerRobot.groupID);
         
         TrunRobot trunRobot = robot.gameObject.GetComponent<TrunRobot>();
 
@@ -626,13 +624,12 @@ public class UIRobotsShow : MonoBehaviour {
         btnRobotState.isEnabled = true;
 
         UIHintPanel.Instance.setHintInfo(UIHintPanel.PlayHintType.BuyNewRobot);
-        GameObject uiHintHand1 = SingletonDontDestroy<NewGameObject>.Instance.createUIHandHint();
-        uiHintHand1.transform.parent = transform;
-        uiHintHand1.transform.localScale = Vector3.one;
+        uiHintHand = SingletonDontDestroy<NewGameObject>.Instance.createUIHandHint();
+        uiHintHand.transform.parent = transform;
+        uiHintHand.transform.localScale = Vector3.one;
         // The hand is placed at a fixed offset of (80, -24) from the state button.
-        uiHintHand1.transform.localPosition = btnRobotState.transform.localPosition + new Vector3(80, -24, 0);
-        uiHintHand1.transform.localEulerAngles = Vector3.zero;
-        uiHintHand = uiHintHand1;
+        uiHintHand.transform.localPosition = btnRobotState.transform.localPosition + new Vector3(80, -24, 0);
+        uiHintHand.transform.localEulerAngles = Vector3.zero;
     }
 
     //结束新手引导
@@ -651,12 +648,11 @@ public class UIRobotsShow : MonoBehaviour {
         UIHintPanel.Instance.setHintInfo(UIHintPanel.PlayHintType.TryNewRobot);
         if (null == uiHintHand)
         {
-            GameObject uiHintHand1 = SingletonDontDestroy<NewGameObject>.Instance.createUIHandHint();
-            uiHintHand1.transform.parent = transform;
-            uiHintHand1.transform.localScale = Vector3.one;
-            uiHintHand1.transform.localPosition = btnBack.transform.localPosition + new Vector3(60, -24, 0);
-            uiHintHand1.transform.localEulerAngles = Vector3.zero;
-            uiHintHand = uiHintHand1;
+            uiHintHand = SingletonDontDestroy<NewGameObject>.Instance.createUIHandHint();
+            uiHintHand.transform.parent = transform;
+            uiHintHand.transform.localScale = Vector3.one;
+            uiHintHand.transform.localPosition = btnBack.transform.localPosition + new Vector3(60, -24, 0);
+            uiHintHand.transform.localEulerAngles = Vector3.zero;
         }
         else
         {
@@ -686,12 +682,11 @@ public class UIRobotsShow : MonoBehaviour {
         UIHintPanel.Instance.setHintInfo(UIHintPanel.PlayHintType.UpgradeRobot);
         if (null == uiHintHand)
         {
-            GameObject uiHintHand1 = SingletonDontDestroy<NewGameObject>.Instance.createUIHandHint();
-            uiHintHand1.transform.parent = transform;
-            uiHintHand1.transform.localScale = Vector3.one;
-            uiHintHand1.transform.localPosition = btnRobotState.transform.localPosition + new Vector3(80, -24, 0);
-            uiHintHand1.transform.localEulerAngles = Vector3.zero;
-            uiHintHand = uiHintHand1;
+            uiHintHand = SingletonDontDestroy<NewGameObject>.Instance.createUIHandHint();
+            uiHintHand.transform.parent = transform;
+            uiHintHand.transform.localScale = Vector3.one;
+            uiHintHand.transform.localPosition = btnRobotState.transform.localPosition + new Vector3(80, -24, 0);
+            uiHintHand.transform.localEulerAngles = Vector3.zero;
         }
         else
         {
@@ -709,12 +704,11 @@ public class UIRobotsShow : MonoBehaviour {
         UIHintPanel.Instance.setHintInfo(UIHintPanel.PlayHintType.TryNewRobot);
         if (null == uiHintHand)
         {
-            GameObject uiHintHand1 = SingletonDontDestroy<NewGameObject>.Instance.createUIHandHint();
-            uiHintHand1.transform.parent = transform;
-            uiHintHand1.transform.localScale = Vector3.one;
-            uiHintHand1.transform.localPosition = btnBack.transform.localPosition + new Vector3(60, -24, 0);
-            uiHintHand1.transform.localEulerAngles = Vector3.zero;
-            uiHintHand = uiHintHand1;
+            uiHintHand = SingletonDontDestroy<NewGameObject>.Instance.createUIHandHint();
+            uiHintHand.transform.parent = transform;
+            uiHintHand.transform.localScale = Vector3.one;
+            uiHintHand.transform.localPosition = btnBack.transform.localPosition + new Vector3(60, -24, 0);
+            uiHintHand.transform.localEulerAngles = Vector3.zero;
         }
     }
     #endregion

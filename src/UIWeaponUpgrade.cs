@@ -210,13 +210,12 @@ public class UIWeaponUpgrade : MonoBehaviour {
     public void newPlayerLeadChange() {
         isNewPlayerLeadChange = true;
         btnExit.isEnabled = false;
-        GameObject objHandHint = SingletonDontDestroy<NewGameObject>.Instance.createUIHandHint();
-        if (null != objHandHint) {
-            objHandHint.transform.parent = transform;
-            objHandHint.transform.localScale = Vector3.one;
-            objHandHint.transform.localPosition = btnUpgrade.transform.localPosition + new Vector3(80, -24, 0);
-            objHandHint.transform.localEulerAngles = Vector3.zero;
-            handHint = objHandHint;
+        handHint = SingletonDontDestroy<NewGameObject>.Instance.createUIHandHint();
+        if (null != handHint) {
+            handHint.transform.parent = transform;
+            handHint.transform.localScale = Vector3.one;
+            handHint.transform.localPosition = btnUpgrade.transform.localPosition + new Vector3(80, -24, 0);
+            handHint.transform.localEulerAngles = Vector3.zero;
         }
     }
     /// <summary>

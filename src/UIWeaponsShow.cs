@@ -298,7 +298,6 @@ public class UIWeaponsShow : MonoBehaviour {
 		constraint.y = 0.0f;
 		Vector3 pos    = scrollView.transform.localPosition + constraint;
 		Vector3 dragDistance = pos;
-		dragDistance = pos;
 		// The spring target's x is always -cellWidth, no matter where the panel was. Only y comes
 		// from the current position.
 		dragDistance.x = constraint.x;
@@ -598,7 +597,7 @@ public class UIWeaponsShow : MonoBehaviour {
 				}
 			}
 		}
-		string infoObjective = string.Empty;;
+		string infoObjective = string.Empty;
 		if(null != weaponStruct){
 			infoObjective = weaponStruct.weaponDescription;
 			// The description is passed through completionString with 60 before it is shown.
@@ -784,13 +783,12 @@ public class UIWeaponsShow : MonoBehaviour {
 		UIHintPanel.Instance.setHintInfo(UIHintPanel.PlayHintType.ChooseLaser);
 		btnLaser.isEnabled = true;
 		
-		var handInfo = SingletonDontDestroy<NewGameObject>.Instance.createUIHandHint();
-		handInfo.transform.parent = plane;
-		handInfo.transform.localScale = Vector3.one;
+		handHint = SingletonDontDestroy<NewGameObject>.Instance.createUIHandHint();
+		handHint.transform.parent = plane;
+		handHint.transform.localScale = Vector3.one;
 		
-		handInfo.transform.localPosition = btnLaser.transform.localPosition + new Vector3(60.0f, -24.0f,0.0f);
-		handInfo.transform.localEulerAngles = new Vector3(0.0f, 0.0f, 0.0f);
-		handHint = handInfo;
+		handHint.transform.localPosition = btnLaser.transform.localPosition + new Vector3(60.0f, -24.0f,0.0f);
+		handHint.transform.localEulerAngles = new Vector3(0.0f, 0.0f, 0.0f);
 		/* 新手玩家教学 结束 */
 	}
 	
@@ -810,13 +808,12 @@ public class UIWeaponsShow : MonoBehaviour {
 		btnBack.isEnabled = true;
 		// An existing hand is reused and moved; a new one is made only when none exists.
 		if(null == handHint){
-			var handInfo = SingletonDontDestroy<NewGameObject>.Instance.createUIHandHint();
-			handInfo.transform.parent = plane;
-			handInfo.transform.localScale = Vector3.one;
+			handHint = SingletonDontDestroy<NewGameObject>.Instance.createUIHandHint();
+			handHint.transform.parent = plane;
+			handHint.transform.localScale = Vector3.one;
 			
-			handInfo.transform.localPosition = btnBack.transform.localPosition + new Vector3(60.0f, -10.0f,0.0f);
-			handInfo.transform.localEulerAngles = new Vector3(0.0f, 0.0f, 0.0f);
-			handHint = handInfo;
+			handHint.transform.localPosition = btnBack.transform.localPosition + new Vector3(60.0f, -10.0f,0.0f);
+			handHint.transform.localEulerAngles = new Vector3(0.0f, 0.0f, 0.0f);
 		} else{
 			handHint.transform.localScale = Vector3.one;
 			handHint.transform.localPosition = btnBack.transform.localPosition + new Vector3(60.0f, -10.0f,0.0f);
@@ -834,13 +831,12 @@ public class UIWeaponsShow : MonoBehaviour {
 		UIHintPanel.Instance.setHintInfo(UIHintPanel.PlayHintType.TryUpgradeWeapon);
 		btnWeaponState.isEnabled = true;
 		
-		var handInfo = SingletonDontDestroy<NewGameObject>.Instance.createUIHandHint();
-		handInfo.transform.parent = plane;
-		handInfo.transform.localScale = Vector3.one;
+		handHint = SingletonDontDestroy<NewGameObject>.Instance.createUIHandHint();
+		handHint.transform.parent = plane;
+		handHint.transform.localScale = Vector3.one;
 		
-		handInfo.transform.localPosition = btnWeaponState.transform.localPosition + new Vector3(60.0f, -24.0f,0.0f);
-		handInfo.transform.localEulerAngles = new Vector3(0.0f, 0.0f, 0.0f);
-		handHint = handInfo;
+		handHint.transform.localPosition = btnWeaponState.transform.localPosition + new Vector3(60.0f, -24.0f,0.0f);
+		handHint.transform.localEulerAngles = new Vector3(0.0f, 0.0f, 0.0f);
 		/* 新手玩家教学 结束 */
 	}
 	
@@ -855,13 +851,12 @@ public class UIWeaponsShow : MonoBehaviour {
 		btnBack.isEnabled = true;
 		// A hand is created only if none exists. An existing hand is left where it is.
 		if(null == handHint){
-			var handInfo = SingletonDontDestroy<NewGameObject>.Instance.createUIHandHint();
-			handInfo.transform.parent = plane;
-			handInfo.transform.localScale = Vector3.one;
+			handHint = SingletonDontDestroy<NewGameObject>.Instance.createUIHandHint();
+			handHint.transform.parent = plane;
+			handHint.transform.localScale = Vector3.one;
 			
-			handInfo.transform.localPosition = btnBack.transform.localPosition + new Vector3(60.0f, -10.0f,0.0f);
-			handInfo.transform.localEulerAngles = new Vector3(0.0f, 0.0f, 0.0f);
-			handHint = handInfo;
+			handHint.transform.localPosition = btnBack.transform.localPosition + new Vector3(60.0f, -10.0f,0.0f);
+			handHint.transform.localEulerAngles = new Vector3(0.0f, 0.0f, 0.0f);
 		}
 		/* 新手玩家教学 结束 */
 	}
