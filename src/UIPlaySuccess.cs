@@ -263,7 +263,7 @@ public class UIPlaySuccess : MonoBehaviour {
 				starGrade[i].spriteName = "Star_Xiao";
 			}
 		} 
-		for (; i < 3; i++) {
+		for (; i < STAR_NUMBER; i++) {
 			if (i == 2) {
 				starGrade[i].spriteName = "Star_Da_DiBan";
 			} else {

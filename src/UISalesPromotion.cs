@@ -251,13 +251,13 @@ public class UISalesPromotion : MonoBehaviour
                 {
                     float nowRemainderTime = giftPackages[currentGiftPackageIndex].timeLimit - disSeconds;
 
-                    int hours = (int)nowRemainderTime / 3600;
+                    int hours = (int)nowRemainderTime / SECONDSOFHOUR;
                     hour = hours > 9 ? string.Empty + hours : "0" + hours;
 
-                    int minutes = ((int)nowRemainderTime - hours * 3600) / 60;
+                    int minutes = ((int)nowRemainderTime - hours * SECONDSOFHOUR) / 60;
                     minute = minutes > 9 ? string.Empty + minutes : "0" + minutes;
 
-                    int second = (int)nowRemainderTime - hours * 3600 - minutes * 60;
+                    int second = (int)nowRemainderTime - hours * SECONDSOFHOUR - minutes * 60;
                     seconds = second > 9 ? string.Empty + second : "0" + second;
 
                     this.timeShow.text = hour + ":" + minute + ":" + seconds;
