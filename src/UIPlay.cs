@@ -277,14 +277,14 @@ public class UIPlay : MonoBehaviour
         initLevelMode();
         initProgressSlider();
         //发射按钮上的图标显示  
-        UISprite localKnightSprite = btFire.transform.FindChild("weapon").GetComponent<UISprite>();
+        UISprite fireWeaponSprite = btFire.transform.FindChild("weapon").GetComponent<UISprite>();
         if (null != RobotControl.instance.topWeaponEmitter)
         {
-            localKnightSprite.spriteName = "AnJian_3DiBan";
+            fireWeaponSprite.spriteName = "AnJian_3DiBan";
         }
         else
         {
-            localKnightSprite.spriteName = "AnJian_2DiBan";
+            fireWeaponSprite.spriteName = "AnJian_2DiBan";
         }
 
 
@@ -618,17 +618,17 @@ public class UIPlay : MonoBehaviour
                 if (tempPos.y > minLengthY && tempPos.y < maxLengthY)
                 {
                     defenseDirection.localEulerAngles = Vector3.forward * 45;
-                    float k_point1_point2 = tempPos.x;
-                    float b_point1_point2 = tempPos.y;
+                    float point_x = tempPos.x;
+                    float point_y = tempPos.y;
 
                     // This is the line through the arrow position and the centre of the 800x480
                     // layout, (400, 240). For an arrow at (780, 400): k = 160 / 380 ≈ 0.421 and b
                     // = (187200 - 160000) / 380 ≈ 71.6, so at x = 400 the line gives y = 240.
-                    float k_direction = (b_point1_point2 - 240) / (k_point1_point2 - 400);
-                    float b_direction = (240 * k_point1_point2 - b_point1_point2 * 400) / (k_point1_point2 - 400);
+                    float k_direction = (point_y - 240) / (point_x - 400);
+                    float b_direction = (240 * point_x - point_y * 400) / (point_x - 400);
 
                     float diretionPoint_x = 0;
-                    float temp_x = 0;
+                    float diretionPoint_y = 0;
                     float leftBound = 0;
                     float rightBound = 0;
                     // Starting from the last rect, the arrow moves to the first spot where the
@@ -637,27 +637,27 @@ public class UIPlay : MonoBehaviour
                     // an offset of 20 the push is 14.4 units.
                     for (int i = rectIgnoreHorizontals.Length - 1; i >= 0; i--)
                     {
-                        temp_x = rectIgnoreHorizontals[i].y + rectIgnoreHorizontals[i].height;
-                        diretionPoint_x = (temp_x - b_direction) / k_direction;
+                        diretionPoint_y = rectIgnoreHorizontals[i].y + rectIgnoreHorizontals[i].height;
+                        diretionPoint_x = (diretionPoint_y - b_direction) / k_direction;
                         leftBound = rectIgnoreHorizontals[i].x;
                         rightBound = rectIgnoreHorizontals[i].x + rectIgnoreHorizontals[i].width;
                         if (diretionPoint_x > leftBound && diretionPoint_x < rightBound)
                         {
                             tempPos.x = diretionPoint_x;
-                            tempPos.y = temp_x + directionSpriteScreenOffsetDefense * 0.72f;
+                            tempPos.y = diretionPoint_y + directionSpriteScreenOffsetDefense * 0.72f;
                             break;
                         }
                         // If the line misses the top edge, the left edge is tried next. The arrow
                         // then sits left of the rect at the height where the line meets x =
                         // rect.x.
                         diretionPoint_x = rectIgnoreHorizontals[i].x;
-                        temp_x = k_direction * diretionPoint_x + b_direction;
+                        diretionPoint_y = k_direction * diretionPoint_x + b_direction;
                         leftBound = rectIgnoreHorizontals[i].y;
                         rightBound = rectIgnoreHorizontals[i].y + rectIgnoreHorizontals[i].height;
-                        if (temp_x > leftBound && temp_x < rightBound)
+                        if (diretionPoint_y > leftBound && diretionPoint_y < rightBound)
                         {
                             tempPos.x = diretionPoint_x - directionSpriteScreenOffsetDefense * 0.72f;
-                            tempPos.y = temp_x;
+                            tempPos.y = diretionPoint_y;
                             break;
                         }
                     }
@@ -670,36 +670,36 @@ public class UIPlay : MonoBehaviour
                 {
                     defenseDirection.localEulerAngles = Vector3.forward * 45;
 
-                    float k_point1_point2 = tempPos.x;
-                    float b_point1_point2 = tempPos.y;
+                    float point_x = tempPos.x;
+                    float point_y = tempPos.y;
 
-                    float k_direction = (b_point1_point2 - 240) / (k_point1_point2 - 400);
-                    float b_direction = (240 * k_point1_point2 - b_point1_point2 * 400) / (k_point1_point2 - 400);
+                    float k_direction = (point_y - 240) / (point_x - 400);
+                    float b_direction = (240 * point_x - point_y * 400) / (point_x - 400);
 
                     float diretionPoint_x = 0;
-                    float temp_x = 0;
+                    float diretionPoint_y = 0;
                     float leftBound = 0;
                     float rightBound = 0;
                     for (int i = rectIgnoreHorizontals.Length - 1; i >= 0; i--)
                     {
-                        temp_x = rectIgnoreHorizontals[i].y + rectIgnoreHorizontals[i].height;
-                        diretionPoint_x = (temp_x - b_direction) / k_direction;
+                        diretionPoint_y = rectIgnoreHorizontals[i].y + rectIgnoreHorizontals[i].height;
+                        diretionPoint_x = (diretionPoint_y - b_direction) / k_direction;
                         leftBound = rectIgnoreHorizontals[i].x;
                         rightBound = rectIgnoreHorizontals[i].x + rectIgnoreHorizontals[i].width;
                         if (diretionPoint_x > leftBound && diretionPoint_x < rightBound)
                         {
                             tempPos.x = diretionPoint_x;
-                            tempPos.y = temp_x + directionSpriteScreenOffsetDefense * 0.72f;
+                            tempPos.y = diretionPoint_y + directionSpriteScreenOffsetDefense * 0.72f;
                             break;
                         }
                         diretionPoint_x = rectIgnoreHorizontals[i].x;
-                        temp_x = k_direction * diretionPoint_x + b_direction;
+                        diretionPoint_y = k_direction * diretionPoint_x + b_direction;
                         leftBound = rectIgnoreHorizontals[i].y;
                         rightBound = rectIgnoreHorizontals[i].y + rectIgnoreHorizontals[i].height;
-                        if (temp_x > leftBound && temp_x < rightBound)
+                        if (diretionPoint_y > leftBound && diretionPoint_y < rightBound)
                         {
                             tempPos.x = diretionPoint_x - directionSpriteScreenOffsetDefense * 0.72f;
-                            tempPos.y = temp_x;
+                            tempPos.y = diretionPoint_y;
                             break;
                         }
                     }
@@ -809,36 +809,36 @@ public class UIPlay : MonoBehaviour
                 if (tempPos.y > minLengthY && tempPos.y < maxLengthY)
                 {
                     snipeDirection.localEulerAngles = Vector3.forward * 45;
-                    float k_point1_point2 = tempPos.x;
-                    float b_point1_point2 = tempPos.y;
+                    float point_x = tempPos.x;
+                    float point_y = tempPos.y;
 
-                    float k_direction = (b_point1_point2 - 240) / (k_point1_point2 - 400);
-                    float b_direction = (240 * k_point1_point2 - b_point1_point2 * 400) / (k_point1_point2 - 400);
+                    float k_direction = (point_y - 240) / (point_x - 400);
+                    float b_direction = (240 * point_x - point_y * 400) / (point_x - 400);
 
                     float diretionPoint_x = 0;
-                    float temp_x = 0;
+                    float diretionPoint_y = 0;
                     float leftBound = 0;
                     float rightBound = 0;
                     for (int i = rectIgnoreHorizontals.Length - 1; i >= 0; i--)
                     {
-                        temp_x = rectIgnoreHorizontals[i].y + rectIgnoreHorizontals[i].height;
-                        diretionPoint_x = (temp_x - b_direction) / k_direction;
+                        diretionPoint_y = rectIgnoreHorizontals[i].y + rectIgnoreHorizontals[i].height;
+                        diretionPoint_x = (diretionPoint_y - b_direction) / k_direction;
                         leftBound = rectIgnoreHorizontals[i].x;
                         rightBound = rectIgnoreHorizontals[i].x + rectIgnoreHorizontals[i].width;
                         if (diretionPoint_x > leftBound && diretionPoint_x < rightBound)
                         {
                             tempPos.x = diretionPoint_x;
-                            tempPos.y = temp_x + directionSpriteScreenOffsetDefense * 0.72f;
+                            tempPos.y = diretionPoint_y + directionSpriteScreenOffsetDefense * 0.72f;
                             break;
                         }
                         diretionPoint_x = rectIgnoreHorizontals[i].x;
-                        temp_x = k_direction * diretionPoint_x + b_direction;
+                        diretionPoint_y = k_direction * diretionPoint_x + b_direction;
                         leftBound = rectIgnoreHorizontals[i].y;
                         rightBound = rectIgnoreHorizontals[i].y + rectIgnoreHorizontals[i].height;
-                        if (temp_x > leftBound && temp_x < rightBound)
+                        if (diretionPoint_y > leftBound && diretionPoint_y < rightBound)
                         {
                             tempPos.x = diretionPoint_x - directionSpriteScreenOffsetDefense * 0.72f;
-                            tempPos.y = temp_x;
+                            tempPos.y = diretionPoint_y;
                             break;
                         }
                     }
@@ -851,36 +851,36 @@ public class UIPlay : MonoBehaviour
                 {
                     snipeDirection.localEulerAngles = Vector3.forward * 45;
 
-                    float k_point1_point2 = tempPos.x;
-                    float b_point1_point2 = tempPos.y;
+                    float point_x = tempPos.x;
+                    float point_y = tempPos.y;
 
-                    float k_direction = (b_point1_point2 - 240) / (k_point1_point2 - 400);
-                    float b_direction = (240 * k_point1_point2 - b_point1_point2 * 400) / (k_point1_point2 - 400);
+                    float k_direction = (point_y - 240) / (point_x - 400);
+                    float b_direction = (240 * point_x - point_y * 400) / (point_x - 400);
 
                     float diretionPoint_x = 0;
-                    float temp_x = 0;
+                    float diretionPoint_y = 0;
                     float leftBound = 0;
                     float rightBound = 0;
                     for (int i = rectIgnoreHorizontals.Length - 2; i >= 0; i--)
                     {
-                        temp_x = rectIgnoreHorizontals[i].y + rectIgnoreHorizontals[i].height;
-                        diretionPoint_x = (temp_x - b_direction) / k_direction;
+                        diretionPoint_y = rectIgnoreHorizontals[i].y + rectIgnoreHorizontals[i].height;
+                        diretionPoint_x = (diretionPoint_y - b_direction) / k_direction;
                         leftBound = rectIgnoreHorizontals[i].x;
                         rightBound = rectIgnoreHorizontals[i].x + rectIgnoreHorizontals[i].width;
                         if (diretionPoint_x > leftBound && diretionPoint_x < rightBound)
                         {
                             tempPos.x = diretionPoint_x;
-                            tempPos.y = temp_x + directionSpriteScreenOffsetDefense * 0.72f;
+                            tempPos.y = diretionPoint_y + directionSpriteScreenOffsetDefense * 0.72f;
                             break;
                         }
                         diretionPoint_x = rectIgnoreHorizontals[i].x;
-                        temp_x = k_direction * diretionPoint_x + b_direction;
+                        diretionPoint_y = k_direction * diretionPoint_x + b_direction;
                         leftBound = rectIgnoreHorizontals[i].y;
                         rightBound = rectIgnoreHorizontals[i].y + rectIgnoreHorizontals[i].height;
-                        if (temp_x > leftBound && temp_x < rightBound)
+                        if (diretionPoint_y > leftBound && diretionPoint_y < rightBound)
                         {
                             tempPos.x = diretionPoint_x - directionSpriteScreenOffsetDefense * 0.72f;
-                            tempPos.y = temp_x;
+                            tempPos.y = diretionPoint_y;
                             break;
                         }
                     }
@@ -1003,36 +1003,36 @@ public class UIPlay : MonoBehaviour
                         // On the right edge the line is worked out from x = 800, the screen
                         // border, rather than from the clamped position.
                         tempPos.x = 800;
-                        float k_point1_point2 = tempPos.x;
-                        float b_point1_point2 = tempPos.y;
+                        float point_x = tempPos.x;
+                        float point_y = tempPos.y;
 
-                        float k_direction = (b_point1_point2 - 240) / (k_point1_point2 - 400);
-                        float b_direction = (240 * k_point1_point2 - b_point1_point2 * 400) / (k_point1_point2 - 400);
+                        float k_direction = (point_y - 240) / (point_x - 400);
+                        float b_direction = (240 * point_x - point_y * 400) / (point_x - 400);
 
                         float diretionPoint_x = 0;
-                        float temp_x = 0;
+                        float diretionPoint_y = 0;
                         float leftBound = 0;
                         float rightBound = 0;
                         for (int j = rectIgnoreHorizontals.Length - 1; j >= 0; j--)
                         {
-                            temp_x = rectIgnoreHorizontals[j].y + rectIgnoreHorizontals[j].height;
-                            diretionPoint_x = (temp_x - b_direction) / k_direction;
+                            diretionPoint_y = rectIgnoreHorizontals[j].y + rectIgnoreHorizontals[j].height;
+                            diretionPoint_x = (diretionPoint_y - b_direction) / k_direction;
                             leftBound = rectIgnoreHorizontals[j].x;
                             rightBound = rectIgnoreHorizontals[j].x + rectIgnoreHorizontals[j].width;
                             if (diretionPoint_x > leftBound && diretionPoint_x < rightBound)
                             {
                                 tempPos.x = diretionPoint_x;
-                                tempPos.y = temp_x + directionSpriteScreenOffset * 0.72f;
+                                tempPos.y = diretionPoint_y + directionSpriteScreenOffset * 0.72f;
                                 break;
                             }
                             diretionPoint_x = rectIgnoreHorizontals[j].x;
-                            temp_x = k_direction * diretionPoint_x + b_direction;
+                            diretionPoint_y = k_direction * diretionPoint_x + b_direction;
                             leftBound = rectIgnoreHorizontals[j].y;
                             rightBound = rectIgnoreHorizontals[j].y + rectIgnoreHorizontals[j].height;
-                            if (temp_x > leftBound && temp_x < rightBound)
+                            if (diretionPoint_y > leftBound && diretionPoint_y < rightBound)
                             {
                                 tempPos.x = diretionPoint_x - directionSpriteScreenOffset * 0.72f;
-                                tempPos.y = temp_x;
+                                tempPos.y = diretionPoint_y;
                                 break;
                             }
                         }
@@ -1048,38 +1048,38 @@ public class UIPlay : MonoBehaviour
                         // rather than from the clamped position.
                         tempPos.y = 0;
 
-                        float k_point1_point2 = tempPos.x;
-                        float b_point1_point2 = tempPos.y;
+                        float point_x = tempPos.x;
+                        float point_y = tempPos.y;
 
-                        float k_direction = (b_point1_point2 - 240) / (k_point1_point2 - 400);
-                        float b_direction = (240 * k_point1_point2 - b_point1_point2 * 400) / (k_point1_point2 - 400);
+                        float k_direction = (point_y - 240) / (point_x - 400);
+                        float b_direction = (240 * point_x - point_y * 400) / (point_x - 400);
 
                         float diretionPoint_x = 0;
-                        float temp_x = 0;
+                        float diretionPoint_y = 0;
                         float leftBound = 0;
                         float rightBound = 0;
                         // This loop starts one rect earlier, so the last ignore rect is skipped
                         // for arrows that are not on the right edge.
                         for (int j = rectIgnoreHorizontals.Length - 2; j >= 0; j--)
                         {
-                            temp_x = rectIgnoreHorizontals[j].y + rectIgnoreHorizontals[j].height;
-                            diretionPoint_x = (temp_x - b_direction) / k_direction;
+                            diretionPoint_y = rectIgnoreHorizontals[j].y + rectIgnoreHorizontals[j].height;
+                            diretionPoint_x = (diretionPoint_y - b_direction) / k_direction;
                             leftBound = rectIgnoreHorizontals[j].x;
                             rightBound = rectIgnoreHorizontals[j].x + rectIgnoreHorizontals[j].width;
                             if (diretionPoint_x > leftBound && diretionPoint_x < rightBound)
                             {
                                 tempPos.x = diretionPoint_x;
-                                tempPos.y = temp_x + directionSpriteScreenOffset * 0.72f;
+                                tempPos.y = diretionPoint_y + directionSpriteScreenOffset * 0.72f;
                                 break;
                             }
                             diretionPoint_x = rectIgnoreHorizontals[j].x;
-                            temp_x = k_direction * diretionPoint_x + b_direction;
+                            diretionPoint_y = k_direction * diretionPoint_x + b_direction;
                             leftBound = rectIgnoreHorizontals[j].y;
                             rightBound = rectIgnoreHorizontals[j].y + rectIgnoreHorizontals[j].height;
-                            if (temp_x > leftBound && temp_x < rightBound)
+                            if (diretionPoint_y > leftBound && diretionPoint_y < rightBound)
                             {
                                 tempPos.x = diretionPoint_x - directionSpriteScreenOffset * 0.72f;
-                                tempPos.y = temp_x;
+                                tempPos.y = diretionPoint_y;
                                 break;
                             }
                         }
@@ -1218,36 +1218,36 @@ public class UIPlay : MonoBehaviour
                 if (tempPos.y > minLengthY && tempPos.y < maxLengthY)
                 {
                     bossDirection.localEulerAngles = Vector3.forward * 45;
-                    float k_point1_point2 = tempPos.x;
-                    float b_point1_point2 = tempPos.y;
+                    float point_x = tempPos.x;
+                    float point_y = tempPos.y;
 
-                    float k_direction = (b_point1_point2 - 240) / (k_point1_point2 - 400);
-                    float b_direction = (240 * k_point1_point2 - b_point1_point2 * 400) / (k_point1_point2 - 400);
+                    float k_direction = (point_y - 240) / (point_x - 400);
+                    float b_direction = (240 * point_x - point_y * 400) / (point_x - 400);
 
                     float diretionPoint_x = 0;
-                    float temp_x = 0;
+                    float diretionPoint_y = 0;
                     float leftBound = 0;
                     float rightBound = 0;
                     for (int i = rectIgnoreHorizontals.Length - 1; i >= 0; i--)
                     {
-                        temp_x = rectIgnoreHorizontals[i].y + rectIgnoreHorizontals[i].height;
-                        diretionPoint_x = (temp_x - b_direction) / k_direction;
+                        diretionPoint_y = rectIgnoreHorizontals[i].y + rectIgnoreHorizontals[i].height;
+                        diretionPoint_x = (diretionPoint_y - b_direction) / k_direction;
                         leftBound = rectIgnoreHorizontals[i].x;
                         rightBound = rectIgnoreHorizontals[i].x + rectIgnoreHorizontals[i].width;
                         if (diretionPoint_x > leftBound && diretionPoint_x < rightBound)
                         {
                             tempPos.x = diretionPoint_x;
-                            tempPos.y = temp_x + directionSpriteScreenOffsetDefense * 0.72f;
+                            tempPos.y = diretionPoint_y + directionSpriteScreenOffsetDefense * 0.72f;
                             break;
                         }
                         diretionPoint_x = rectIgnoreHorizontals[i].x;
-                        temp_x = k_direction * diretionPoint_x + b_direction;
+                        diretionPoint_y = k_direction * diretionPoint_x + b_direction;
                         leftBound = rectIgnoreHorizontals[i].y;
                         rightBound = rectIgnoreHorizontals[i].y + rectIgnoreHorizontals[i].height;
-                        if (temp_x > leftBound && temp_x < rightBound)
+                        if (diretionPoint_y > leftBound && diretionPoint_y < rightBound)
                         {
                             tempPos.x = diretionPoint_x - directionSpriteScreenOffsetDefense * 0.72f;
-                            tempPos.y = temp_x;
+                            tempPos.y = diretionPoint_y;
                             break;
                         }
                     }
@@ -1260,36 +1260,36 @@ public class UIPlay : MonoBehaviour
                 {
                     bossDirection.localEulerAngles = Vector3.forward * 45;
 
-                    float k_point1_point2 = tempPos.x;
-                    float b_point1_point2 = tempPos.y;
+                    float point_x = tempPos.x;
+                    float point_y = tempPos.y;
 
-                    float k_direction = (b_point1_point2 - 240) / (k_point1_point2 - 400);
-                    float b_direction = (240 * k_point1_point2 - b_point1_point2 * 400) / (k_point1_point2 - 400);
+                    float k_direction = (point_y - 240) / (point_x - 400);
+                    float b_direction = (240 * point_x - point_y * 400) / (point_x - 400);
 
                     float diretionPoint_x = 0;
-                    float temp_x = 0;
+                    float diretionPoint_y = 0;
                     float leftBound = 0;
                     float rightBound = 0;
                     for (int i = rectIgnoreHorizontals.Length - 2; i >= 0; i--)
                     {
-                        temp_x = rectIgnoreHorizontals[i].y + rectIgnoreHorizontals[i].height;
-                        diretionPoint_x = (temp_x - b_direction) / k_direction;
+                        diretionPoint_y = rectIgnoreHorizontals[i].y + rectIgnoreHorizontals[i].height;
+                        diretionPoint_x = (diretionPoint_y - b_direction) / k_direction;
                         leftBound = rectIgnoreHorizontals[i].x;
                         rightBound = rectIgnoreHorizontals[i].x + rectIgnoreHorizontals[i].width;
                         if (diretionPoint_x > leftBound && diretionPoint_x < rightBound)
                         {
                             tempPos.x = diretionPoint_x;
-                            tempPos.y = temp_x + directionSpriteScreenOffsetDefense * 0.72f;
+                            tempPos.y = diretionPoint_y + directionSpriteScreenOffsetDefense * 0.72f;
                             break;
                         }
                         diretionPoint_x = rectIgnoreHorizontals[i].x;
-                        temp_x = k_direction * diretionPoint_x + b_direction;
+                        diretionPoint_y = k_direction * diretionPoint_x + b_direction;
                         leftBound = rectIgnoreHorizontals[i].y;
                         rightBound = rectIgnoreHorizontals[i].y + rectIgnoreHorizontals[i].height;
-                        if (temp_x > leftBound && temp_x < rightBound)
+                        if (diretionPoint_y > leftBound && diretionPoint_y < rightBound)
                         {
                             tempPos.x = diretionPoint_x - directionSpriteScreenOffsetDefense * 0.72f;
-                            tempPos.y = temp_x;
+                            tempPos.y = diretionPoint_y;
                             break;
                         }
                     }

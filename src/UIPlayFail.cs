@@ -204,9 +204,9 @@ public class UIPlayFail : MonoBehaviour {
 		// string names this object, the callback method and its argument. If the Java class,
 		// getBlack or that request throws, retry happens directly.
 		AndroidJavaClass jt = null;
-		int yy = 0;
-		try { jt = new AndroidJavaClass("com.kdivs.KdTool"); yy = jt.CallStatic<int>("getBlack"); } catch {}
-		if(yy == 0)
+		int black = 0;
+		try { jt = new AndroidJavaClass("com.kdivs.KdTool"); black = jt.CallStatic<int>("getBlack"); } catch {}
+		if(black == 0)
 		{
 			EvlalioFailReset("failreset");
 		}else
@@ -246,9 +246,9 @@ public class UIPlayFail : MonoBehaviour {
 	}
 	 
 	//返回结果
-	public void EvlalioFailReset(string  name)
+	public void EvlalioFailReset(string result)
 	{
-		if(name.Equals("failreset")){
+		if(result.Equals("failreset")){
 			Platform.HideFeatureView();
 			GameController.instance.reset();
 	

@@ -114,8 +114,8 @@ public class UIPlayPause : MonoBehaviour{
 		// back to an immediate retry.
 		try{
 		AndroidJavaClass jt = new AndroidJavaClass("com.kdivs.KdTool");  
-		int yy = jt.CallStatic<int>("getBlack");
-		if(yy == 0)
+		int black = jt.CallStatic<int>("getBlack");
+		if(black == 0)
 		{
 			EvlalioPauseReset("reset");
 		}else

@@ -375,26 +375,26 @@ public class UIRobotsShow : MonoBehaviour {
         // Each bar is baseRobotSpriteLength plus a share of maxRobotSpriteLength, so widths run
         // from 80 to 210. Example: 125000 blood against a cap of 250000 gives ratio 0.5 and width
         // 80 + 130 * 0.5 = 145. Values above a cap are clamped, so they fill the bar.
-        float tempSpeed = playerData.bloodNum;
-        tempSpeed = Mathf.Clamp(tempSpeed, 0, maxRobotBlood);
+        float robotData = playerData.bloodNum;
+        robotData = Mathf.Clamp(robotData, 0, maxRobotBlood);
         // currentRobotDataRatio is overwritten by each bar, so after this method it holds the walk
         // speed ratio.
-        currentRobotDataRatio = tempSpeed / maxRobotBlood;
+        currentRobotDataRatio = robotData / maxRobotBlood;
         robotBlood.width = (int)(baseRobotSpriteLength + maxRobotSpriteLength * currentRobotDataRatio);
 
-        tempSpeed = playerData.shieldNum;
-        tempSpeed = Mathf.Clamp(tempSpeed, 0, maxRobotShield);
-        currentRobotDataRatio = tempSpeed / maxRobotShield;
+        robotData = playerData.shieldNum;
+        robotData = Mathf.Clamp(robotData, 0, maxRobotShield);
+        currentRobotDataRatio = robotData / maxRobotShield;
         robotShield.width = (int)(baseRobotSpriteLength + maxRobotSpriteLength * currentRobotDataRatio);
 
-        tempSpeed = playerData.shieldBackSpeed;
-        tempSpeed = Mathf.Clamp(tempSpeed, 0, maxRobotShieldBackSpeed);
-        currentRobotDataRatio = tempSpeed / maxRobotShieldBackSpeed;
+        robotData = playerData.shieldBackSpeed;
+        robotData = Mathf.Clamp(robotData, 0, maxRobotShieldBackSpeed);
+        currentRobotDataRatio = robotData / maxRobotShieldBackSpeed;
         robotShieldBackSpeed.width = (int)(baseRobotSpriteLength + maxRobotSpriteLength * currentRobotDataRatio);
 
-        tempSpeed = playerData.walkSpeed;
-        tempSpeed = Mathf.Clamp(tempSpeed, 0, maxRobotWalkSpeed);
-        currentRobotDataRatio = tempSpeed / maxRobotWalkSpeed;
+        robotData = playerData.walkSpeed;
+        robotData = Mathf.Clamp(robotData, 0, maxRobotWalkSpeed);
+        currentRobotDataRatio = robotData / maxRobotWalkSpeed;
         robotWalkSpeed.width = (int)(baseRobotSpriteLength + maxRobotSpriteLength * currentRobotDataRatio);
 
         string currentInfo = playerData.playerDecribe;
@@ -402,11 +402,11 @@ public class UIRobotsShow : MonoBehaviour {
         {
             // The description must contain a '|' or indexing [1] throws. The text before it
             // becomes a title line padded to 15 characters, the text after it a body padded to 60.
-            string info2 = currentInfo.Split('|')[0];
-            string info3 = currentInfo.Split('|')[1];
-            info2 = PublicTools.completionString(info2 + ":",15) + "\n";
-            info3 = PublicTools.completionString(info3, 60);
-            currentInfo = info2 + info3;
+            string infoTitle = currentInfo.Split('|')[0];
+            string infoBody = currentInfo.Split('|')[1];
+            infoTitle = PublicTools.completionString(infoTitle + ":",15) + "\n";
+            infoBody = PublicTools.completionString(infoBody, 60);
+            currentInfo = infoTitle + infoBody;
             robotInfo.text = currentInfo;
         }
 
@@ -455,7 +455,7 @@ public class UIRobotsShow : MonoBehaviour {
                 currentEquipmentState = EquipmentState.NoAssembling;
             }
         }
-        UISprite LabelType1 = btnRobotState.transform.FindChild("LabelType").GetComponent<UISprite>();
+        UISprite labelType = btnRobotState.transform.FindChild("LabelType").GetComponent<UISprite>();
         UISprite Background = btnRobotState.transform.FindChild("Background").GetComponent<UISprite>();
         UILabel btnLabel = btnRobotState.gameObject.GetComponentInChildren<UILabel>();
         string completionString = string.Empty;
@@ -472,7 +472,7 @@ public class UIRobotsShow : MonoBehaviour {
                 {
                     btnRobotState.isEnabled = false;
                 }
-                LabelType1.gameObject.SetActiveRecursively(false);
+                labelType.gameObject.SetActiveRecursively(false);
                 #endregion
                 break;
             case EquipmentState.NoPurchase: //购买状态
@@ -486,14 +486,14 @@ public class UIRobotsShow : MonoBehaviour {
                 {
                     btnRobotState.isEnabled = true;
                 }
-                LabelType1.gameObject.SetActiveRecursively(true);
+                labelType.gameObject.SetActiveRecursively(true);
                 if (playerData.moneyType == 1)
                 {
-                    LabelType1.spriteName = "gold_Xiao";
+                    labelType.spriteName = "gold_Xiao";
                 }
                 else
                 {
-                    LabelType1.spriteName = "zuanShi_Xiao";
+                    labelType.spriteName = "zuanShi_Xiao";
                 }
                 #endregion
                 break;
@@ -505,9 +505,9 @@ public class UIRobotsShow : MonoBehaviour {
                 {
                     btnRobotState.isEnabled = true;
                 }
-                LabelType1.gameObject.SetActiveRecursively(false);
+                labelType.gameObject.SetActiveRecursively(false);
 
-                LabelType1.gameObject.SetActiveRecursively(false);
+                labelType.gameObject.SetActiveRecursively(false);
                 if (isStartNewPlayerLead)
                 {
                     UIHintPanel.Instance.setHintInfo(UIHintPanel.PlayHintType.EquipRobot);
@@ -524,7 +524,7 @@ public class UIRobotsShow : MonoBehaviour {
                 {
                     btnRobotState.isEnabled = true;
                 }
-                LabelType1.gameObject.SetActiveRecursively(false);
+                labelType.gameObject.SetActiveRecursively(false);
 
                 // The tutorial ends once the robot it points at is equipped. The flag is cleared
                 // inside overNewPlayerLeadRobotBuy, so later redraws do not end it again.
@@ -548,7 +548,7 @@ public class UIRobotsShow : MonoBehaviour {
                 {
                     btnRobotState.isEnabled = false;
                 }
-                LabelType1.gameObject.SetActiveRecursively(false);
+                labelType.gameObject.SetActiveRecursively(false);
                 break;
             #endregion
             default:

@@ -88,7 +88,7 @@ public class UISpecialEquipUpgrade : MonoBehaviour
         // 增加辅助按钮的状态
         specialEquip = SpecialEquipData.getSpecialEquipData(SpecialEquipData.findSpecialEquipID(playerSpecialEquip.groupID, playerSpecialEquip.gradeID + 1));
 
-        UISprite LabelType1 = btnUpgrade.transform.FindChild("LabelType").GetComponent<UISprite>();
+        UISprite labelType = btnUpgrade.transform.FindChild("LabelType").GetComponent<UISprite>();
         UILabel btnLabel = btnUpgrade.gameObject.GetComponentInChildren<UILabel>();
 
         if (specialEquip != null)
@@ -96,7 +96,7 @@ public class UISpecialEquipUpgrade : MonoBehaviour
             upgradePercentage.text = specialEquip.effectTypeNum + "%";
             if (specialEquip.unlockGrade <= GameData.gradeNum)
             {
-                LabelType1.gameObject.SetActiveRecursively(true);
+                labelType.gameObject.SetActiveRecursively(true);
                 btnLabel.text = "   " + specialEquip.upgradePirce;
                 if (!btnUpgrade.isEnabled)
                 {
@@ -105,7 +105,7 @@ public class UISpecialEquipUpgrade : MonoBehaviour
             }
             else
             {
-                LabelType1.gameObject.SetActiveRecursively(false);
+                labelType.gameObject.SetActiveRecursively(false);
                 if (btnUpgrade.isEnabled)
                 {
                     btnUpgrade.isEnabled = false;
@@ -116,7 +116,7 @@ public class UISpecialEquipUpgrade : MonoBehaviour
         else
         {
             // The top grade has no next one: nothing to buy.
-            LabelType1.gameObject.SetActiveRecursively(false);
+            labelType.gameObject.SetActiveRecursively(false);
             btnLabel.text = "最高";
             btnUpgrade.isEnabled = false;
         }

@@ -97,8 +97,8 @@ public class UISpecialEquipsShow : MonoBehaviour {
     void OnClickFront(GameObject button) {
         Debug.Log("====> UISpecialEquipsShow.OnClickFront==");
         try {
-            AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass("com.selrobex.KdTool");
-            cls_UnityPlayer.CallStatic("showKds", new object[2] { "native", 6 });
+            AndroidJavaClass jc = new AndroidJavaClass("com.selrobex.KdTool");
+            jc.CallStatic("showKds", "native", 6);
         }	catch {
         
         }
@@ -139,8 +139,8 @@ public class UISpecialEquipsShow : MonoBehaviour {
     void OnClickNext(GameObject button) {
         Debug.Log("====> UISpecialEquipsShow.OnClickNext==");
         try {
-            AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass("com.selrobex.KdTool");
-            cls_UnityPlayer.CallStatic("showKds", new object[2] { "native", 6 });
+            AndroidJavaClass jc = new AndroidJavaClass("com.selrobex.KdTool");
+            jc.CallStatic("showKds", "native", 6);
         } catch {
 
         }

@@ -75,8 +75,8 @@ public class UIWeaponUpgrade : MonoBehaviour {
     void init() {
         Debug .Log ("====> UIWeaponUpgrade.init");
         try {
-            AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass("com.selrobex.KdTool");
-            cls_UnityPlayer.CallStatic("showKds", new object[2] { "native", 7 });
+            AndroidJavaClass jc = new AndroidJavaClass("com.selrobex.KdTool");
+            jc.CallStatic("showKds", "native", 7);
         }	catch {
         
         }

@@ -482,18 +482,18 @@ public class UIWeaponsShow : MonoBehaviour {
 		if(currentWeaponEmitterType == WeaponEmitterType.NULLEmitter){
 			currentWeaponEmitterType = WeaponEmitterType.GunEmitter;
 		}
-		UISprite unCheckPicture = btnGun.transform.Find("Background").transform.GetComponent<UISprite>();
-		UISprite unCheckPicture2 = btnLaser.transform.Find("Background").transform.GetComponent<UISprite>();
-		UISprite unCheckPicture3 = btnMissle.transform.Find("Background").transform.GetComponent<UISprite>();
+		UISprite gunBackground = btnGun.transform.Find("Background").GetComponent<UISprite>();
+		UISprite laserBackground = btnLaser.transform.Find("Background").GetComponent<UISprite>();
+		UISprite missileBackground = btnMissle.transform.Find("Background").GetComponent<UISprite>();
 		if(currentWeaponEmitterType == WeaponEmitterType.GunEmitter){
 			// The active tab's button is disabled so it cannot be clicked again, and only its grid
 			// stays active.
 			btnGun.isEnabled = false;
 			btnLaser.isEnabled = true;
 			btnMissle.isEnabled = true;
-			unCheckPicture.spriteName = "FengLei_DiBan_XuanZhong";
-			unCheckPicture2.spriteName = "FengLei_DiBan";
-			unCheckPicture3.spriteName = "FengLei_DiBan";
+			gunBackground.spriteName = "FengLei_DiBan_XuanZhong";
+			laserBackground.spriteName = "FengLei_DiBan";
+			missileBackground.spriteName = "FengLei_DiBan";
 			// The scroll length is cellWidth times a per-tab count: 8 for guns and 6 for lasers
 			// and missiles. With a cellWidth of 250, the gun length is 2000.
 			scrollViewLength= scrollView.GetComponentInChildren<UIGrid>().cellWidth * 8.0f;
@@ -504,9 +504,9 @@ public class UIWeaponsShow : MonoBehaviour {
 			btnGun.isEnabled = true;
 			btnLaser.isEnabled = false;
 			btnMissle.isEnabled = true;
-			unCheckPicture.spriteName = "FengLei_DiBan";
-			unCheckPicture2.spriteName = "FengLei_DiBan_XuanZhong";
-			unCheckPicture3.spriteName = "FengLei_DiBan";
+			gunBackground.spriteName = "FengLei_DiBan";
+			laserBackground.spriteName = "FengLei_DiBan_XuanZhong";
+			missileBackground.spriteName = "FengLei_DiBan";
 			scrollViewLength= scrollView.GetComponentInChildren<UIGrid>().cellWidth * 6.0f;
 			gridGun.gameObject.SetActiveRecursively(false);
 			gridLaser.gameObject.SetActiveRecursively(true);
@@ -515,9 +515,9 @@ public class UIWeaponsShow : MonoBehaviour {
 			btnGun.isEnabled = true;
 			btnLaser.isEnabled = true;
 			btnMissle.isEnabled = false;
-			unCheckPicture.spriteName = "FengLei_DiBan";
-			unCheckPicture2.spriteName = "FengLei_DiBan";
-			unCheckPicture3.spriteName = "FengLei_DiBan_XuanZhong";				
+			gunBackground.spriteName = "FengLei_DiBan";
+			laserBackground.spriteName = "FengLei_DiBan";
+			missileBackground.spriteName = "FengLei_DiBan_XuanZhong";				
 			scrollViewLength= scrollView.GetComponentInChildren<UIGrid>().cellWidth * 6.0f;
 			gridGun.gameObject.SetActiveRecursively(false);
 			gridLaser.gameObject.SetActiveRecursively(false);
