@@ -338,7 +338,7 @@ public class UISalesPromotion : MonoBehaviour
     private void OnClickExit(GameObject button)
     {
         instance = null;
-        Destroy(base.gameObject);
+        Destroy(gameObject);
         if (UIMain.instance)
         {
             UIMain.instance.enableUI();
